@@ -1,0 +1,5 @@
+using DevComponents.DotNetBar.Controls;
+
+public class RadioButtonEx : CheckBoxX
+{
+}

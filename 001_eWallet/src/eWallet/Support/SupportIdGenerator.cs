@@ -1,0 +1,43 @@
+using System;
+
+namespace eWallet.Support
+{
+	internal class SupportIdGenerator
+	{
+		public static string GetOrCreateSupportId()
+		{
+			string result = ReadSupportId();
+			if (string.IsNullOrEmpty(result))
+			{
+				Random random = new Random();
+				string length = "";
+				foreach (int item in System.Linq.Enumerable.Range(0, 12))
+				{
+					length += random.Next(0, 9).ToString();
+				}
+				length = $"{long.Parse(length):000-000-000-000}";
+				SaveSupportId(length);
+				return length;
+			}
+			return result;
+		}
+
+		public static string GetSupportId()
+		{
+			return ReadSupportId();
+		}
+
+		private static string ReadSupportId()
+		{
+			return Properties.Settings.Default.SupportID;
+		}
+
+		private static void SaveSupportId(string value)
+		{
+			if (!string.IsNullOrEmpty(value))
+			{
+				Properties.Settings.Default.SupportID = value;
+			}
+		}
+	}
+}

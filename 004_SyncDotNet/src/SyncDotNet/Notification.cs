@@ -1,0 +1,11 @@
+/*
+ * Marks whether a sync is starting or has ended.
+ */
+namespace SyncDotNet
+{
+    public enum Notification
+    {
+        Starting,
+        Ended
+    }
+}

@@ -14,6 +14,7 @@ namespace SyncDotNet
         LoginError_EmptyLoginInfo,
         LoginError_InternalError,
         UploadError_NewerCloudWallet,
-        Not_Implemented
+        Not_Implemented,
+        Unauthorized = AccountUnauthorized
     }
 }

@@ -28,7 +28,7 @@ namespace SyncDotNet
 
     public class OneDriveCloudService : CloudService
     {
-        public override CloudServiceType type() { return CloudServiceType.GoogleDrive; }
+        public override CloudServiceType type() { return CloudServiceType.OneDrive; }
         public override String name() { return "OneDrive"; }
         public override String shortName() { return "OneDrive"; }
         public override String longName() { return "OneDrive"; }

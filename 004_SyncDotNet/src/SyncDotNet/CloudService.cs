@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 namespace SyncDotNet
 {
-    public abstract class CloudService
+    public abstract partial class CloudService
     {
         public abstract CloudServiceType type();
         public abstract string name();

@@ -7,6 +7,7 @@ namespace SyncDotNet
     {
         Dropbox,
         GoogleDrive,
-        OneDrive
+        OneDrive,
+        None
     }
 }

@@ -8,6 +8,17 @@ namespace SyncDotNet
         Bidirectional = 0,
         LocalOverwritesTarget,
         TargetOverwritesLocal,
-        NotSyncing
+        NotSyncing,
+        // Other spellings the callers use; each shares the value of the name above it.
+        Both = Bidirectional,
+        Sync = Bidirectional,
+        FromLocalOverwritesTarget = LocalOverwritesTarget,
+        SourceOverwritesTarget = LocalOverwritesTarget,
+        Export = LocalOverwritesTarget,
+        FromTargetOverwritesLocal = TargetOverwritesLocal,
+        TargetOverwritesSource = TargetOverwritesLocal,
+        Import = TargetOverwritesLocal,
+        NoSync = NotSyncing,
+        None = NotSyncing
     }
 }

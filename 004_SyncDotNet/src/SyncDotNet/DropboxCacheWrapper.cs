@@ -7,7 +7,7 @@ using Dropbox2Wrapper;
 
 namespace SyncDotNet
 {
-    public class DropboxCacheWrapper : CloudServiceCache, IDisposable
+    public partial class DropboxCacheWrapper : CloudServiceCache, IDisposable
     {
         DropboxTarget dropboxTarget;
 

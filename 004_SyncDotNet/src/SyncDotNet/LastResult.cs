@@ -1,5 +1,7 @@
 /*
- * Outcome of a target's last sync, or NeverSynced if it has never been synced.
+ * Outcome of a target's last sync, or NeverSynced if it has never been synced. Success (all done),
+ * Complete (done, with messages in the log), CompleteWithErrors (some links failed), Error (nothing
+ * synced), Busy (running) and Pushed (done, only targets changed) describe a whole sync run.
  */
 namespace SyncDotNet
 {
@@ -8,6 +10,13 @@ namespace SyncDotNet
         AllSuccess,
         Warnings,
         Errors,
-        NeverSynced
+        NeverSynced,
+        // The outcome of a whole sync run, as the program reads it from Main.LastResult.
+        Success = AllSuccess,
+        Complete = Warnings,
+        CompleteWithErrors = Errors,
+        Error,
+        Busy,
+        Pushed
     }
 }

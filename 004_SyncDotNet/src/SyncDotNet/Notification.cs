@@ -6,6 +6,7 @@ namespace SyncDotNet
     public enum Notification
     {
         Starting,
-        Ended
+        Ended,
+        SyncStarting = Starting
     }
 }

@@ -126,7 +126,10 @@ namespace SyncDotNet
         {
             while (true)
             {
-                PipeSecurity pipeSecurity = new PipeSecurity();
+                // Pipe access rules exist only on Windows; elsewhere the pipe keeps the default access.
+                PipeSecurity pipeSecurity = Environment.OSVersion.Platform == PlatformID.Win32NT ? new PipeSecurity() : null;
+                if (pipeSecurity != null)
+                {
                 SecurityIdentifier securityIdentifier;
                 using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
                 {
@@ -134,6 +137,7 @@ namespace SyncDotNet
                 }
                 pipeSecurity.AddAccessRule(new PipeAccessRule((IdentityReference) securityIdentifier, PipeAccessRights.FullControl, AccessControlType.Allow));
                 pipeSecurity.AddAccessRule(new PipeAccessRule((IdentityReference) new SecurityIdentifier(WellKnownSidType.NetworkSid, null), PipeAccessRights.FullControl, AccessControlType.Deny));
+                }
                 using (NamedPipeServerStream serverStream = new NamedPipeServerStream(GetPipeName(Process.GetCurrentProcess().Id), PipeDirection.InOut, 2, PipeTransmissionMode.Byte, PipeOptions.None, 256, 256, pipeSecurity, HandleInheritability.None))
                 {
                     try

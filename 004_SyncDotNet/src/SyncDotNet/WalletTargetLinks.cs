@@ -44,7 +44,7 @@ namespace SyncDotNet
             Microsoft.Win32.RegistryKey registryKey3 = TargetQuickList.BBNPI7P0Vm5e3tTWYn1Jm6X(target, true);
             Microsoft.Win32.RegistryKey registryKey4 = registryKey3.CreateSubKey(Path.GetFileName(walletPath));
             registryKey4.SetValue("SyncWallet", (object) walletPath);
-            registryKey4.SetValue("NextSync", 0, Microsoft.Win32.RegistryValueKind.DWord);
+            registryKey4.SetValue("NextSync", (int) fIiLKVaDkbg2t3nxdxGxIR.UYNI4NvyEkLRaT1ew5qi.Bidirectional, Microsoft.Win32.RegistryValueKind.DWord);
             registryKey4.Close();
             registryKey3.Close();
             WalletTargetLink walletTargetLink = new WalletTargetLink(target, Direction.Bidirectional, walletPath);

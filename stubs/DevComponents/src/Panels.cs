@@ -156,6 +156,14 @@ namespace DevComponents.DotNetBar
 			}
 		}
 
+		/// <summary>Keeps the title docked before the controls added later, so a filling child stays below it.</summary>
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			if (e.Control != TitlePanel)
+				TitlePanel.SendToBack();
+		}
+
 		/// <summary>False collapses the panel to its title.</summary>
 		public bool Expanded
 		{

@@ -427,6 +427,34 @@ namespace DBWalletDotNet
             cachedPasswords[path] = lastPassword;
         }
 
+        /// <summary>
+        /// Sets a new password and hint with the four keys of the emergency reset card, also while the
+        /// wallet is locked. Returns false, changing nothing, when the keys are wrong or no reset card exists.
+        /// </summary>
+        public bool ResetPassword(string key1, string key2, string key3, string key4, string newPassword, string newHint)
+        {
+            var m = Model;
+            var found = WalletCrypto.OpenRecoveryPart(m.Envelope, string.Concat(key1, key2, key3, key4));
+            if (found == null)
+                return false;
+            var old = key;
+            key = found;
+            try
+            {
+                ChangePassword(newPassword, newHint);
+            }
+            catch
+            {
+                key = old;
+                found.Dispose();
+                throw;
+            }
+            old?.Dispose();
+            m.FailedCount = 0;
+            m.LockoutStartTicks = 0;
+            return true;
+        }
+
         /// <summary>True when a card's payload and embedded files decrypt and match their hashes.</summary>
         internal static bool IsCardIntact(CardRecord card, DataKey k)
         {

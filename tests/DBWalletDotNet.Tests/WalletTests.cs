@@ -129,6 +129,39 @@ namespace DBWalletDotNet.Tests
         }
 
         [Fact]
+        public void ResetCardKeysSetANewPasswordWhileLocked()
+        {
+            string path;
+            long id;
+            string[] keys;
+            using (var w = temp.CreateOpen("old pw"))
+            {
+                path = w.Path;
+                id = AddNote(w, "Locker", "code 1234");
+                Assert.False(w.ResetPassword("A", "B", "C", "D", "x", null));
+                var card = new Card(w, w.Cards.CreateEmergencyResetCard(new Card(w, id).CategoryId, "drawer", "today", null));
+                keys = new[] { card.Key1, card.Key2, card.Key3, card.Key4 };
+                w.Commit();
+            }
+            using (var w = new Wallet())
+            {
+                w.Open(path, false);
+                Assert.False(w.ResetPassword(keys[1], keys[0], keys[2], keys[3], "new pw", "new hint"));
+                Assert.True(w.ResetPassword(keys[0], keys[1], keys[2], keys[3], "new pw", "new hint"));
+                w.Commit();
+            }
+            using (var w = new Wallet())
+            {
+                w.Open(path, false);
+                Assert.Equal("new hint", w.Hint);
+                Assert.False(w.ProvidePassword("old pw"));
+                Assert.True(w.ProvidePassword("new pw"));
+                Assert.Equal("code 1234", new Card(w, id).GetFieldValue(32790));
+                Assert.NotEqual(0, w.Cards.FindEmergencyResetCard());
+            }
+        }
+
+        [Fact]
         public void ChangePasswordRefusesDamagedCardsAndChangesNothing()
         {
             using (var w = temp.CreateOpen("pw"))

@@ -149,6 +149,23 @@ namespace DBWalletDotNet.Internal
             }
         }
 
+        /// <summary>Unwraps the data key from an envelope's recovery part with the joined reset keys; null when they are wrong or there is none.</summary>
+        internal static DataKey OpenRecoveryPart(byte[] envelope, string resetKeys)
+        {
+            var part = RecoveryPart(envelope);
+            if (part == null || part.Length <= SaltLength)
+                return null;
+            var salt = new byte[SaltLength];
+            var wrapped = new byte[part.Length - SaltLength];
+            Buffer.BlockCopy(part, 0, salt, 0, SaltLength);
+            Buffer.BlockCopy(part, SaltLength, wrapped, 0, wrapped.Length);
+            using (var kek = Derive(resetKeys, salt, Iterations))
+            {
+                var material = TryDecrypt(kek, wrapped);
+                return material == null || material.Length != 64 ? null : new DataKey(material);
+            }
+        }
+
         private static void ReadEnvelope(byte[] envelope, out int iterations, out byte[] salt, out byte[] wrapped, out byte[] recovery)
         {
             try

@@ -1,5 +1,8 @@
 using DevComponents.DotNetBar.Controls;
 
-public class RadioButtonEx : CheckBoxX
+namespace eWallet
 {
+	public class CalterioRadioButton : CheckBoxX
+	{
+	}
 }

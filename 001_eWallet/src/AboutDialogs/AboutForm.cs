@@ -11,6 +11,7 @@ using DBWalletDotNet;
 using eWallet;
 using eWallet.Properties;
 using eWallet.Support;
+using Clipboard = System.Windows.Forms.Clipboard;
 
 namespace AboutDialogs
 {

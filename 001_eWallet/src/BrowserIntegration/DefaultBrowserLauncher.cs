@@ -15,6 +15,7 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
 using eWallet;
+using CalterioDotNetLibrary;
 
 namespace BrowserIntegration
 {

@@ -15,6 +15,41 @@ namespace Controls
 		{
 		}
 
+		/// <summary>
+		/// While true the panel draws nothing, so a view being moved or rebuilt does not show
+		/// half-drawn; setting it back to false redraws the panel and its children.
+		/// </summary>
+		public bool SuspendPaint
+		{
+			get { return suspendPaint; }
+			set
+			{
+				suspendPaint = value;
+				if (!value)
+				{
+					Invalidate(true);
+				}
+			}
+		}
+
+		private bool suspendPaint;
+
+		protected override void OnPaintBackground(PaintEventArgs e)
+		{
+			if (!suspendPaint)
+			{
+				base.OnPaintBackground(e);
+			}
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			if (!suspendPaint)
+			{
+				base.OnPaint(e);
+			}
+		}
+
 		protected override Point ScrollToControl(Control activeControl)
 		{
 			return this.DisplayRectangle.Location;

@@ -7,9 +7,9 @@ using eWallet.Properties;
 
 using Persistence;
 
-namespace Recent
+namespace RecentWalletsData
 {
-	internal class RecentWalletList
+	internal class RecentWalletsStore
 	{
 		#region Recent wallets
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DeviceType = SyncDotNet.DeviceType;
+using CalterioMessageDialog = eWallet.CalterioMessageForm;
 
 namespace eWallet
 {

@@ -15,6 +15,7 @@ using App.Storage;
 using App.Licensing;
 using BrowserLaunch;
 using Persistence;
+using GeneralUtilities = NAIboCWO2UxrObq9ugb.Utilities;
 
 namespace eWallet
 {
@@ -79,7 +80,7 @@ namespace eWallet
 			get { return notesPanel; }
 		}
 
-		public CardDisplay(ExpandablePanel cardPanel, ContextMenuBar contextMenuBarCardPanel, ButtonItem buttonCardContextMenu, ButtonItem buttonNoteContextMenu)
+		public CardDisplay(ExpandablePanel cardPanel, ContextMenuBar contextMenuBarCardPanel, ButtonItem buttonCardContextMenu, ButtonItem buttonNoteContextMenu = null)
 		{
 			this.cardPanel = cardPanel;
 			this.contextMenuBarCardPanel = contextMenuBarCardPanel;
@@ -267,7 +268,7 @@ namespace eWallet
 			rowNo = dataGridView.Rows.Add(fieldLabel, fieldValue);
 			dataGridView.Rows[rowNo].Tag = new CardFieldInfo(fieldId, fieldKind);
 
-			if (fieldKind == Wallet.FieldKindEMail || fieldKind == Wallet.FieldKindUrl || fieldKind == Wallet.FieldKindFilename || (fieldKind == Wallet.FieldKindSkype && GeneralUtilities.DisplaySkypeFields()))
+			if (fieldKind == Wallet.FieldKindEMail || fieldKind == Wallet.FieldKindUrl || fieldKind == Wallet.FieldKindFilename || (fieldKind == Wallet.FieldKindSkype && GeneralUtilities.IsSkypeInstalled()))
 			{
 				DataGridViewTextBoxCell cell = (DataGridViewTextBoxCell)dataGridView.Rows[rowNo].Cells[1];
 				cell.Style.ForeColor = Color.Blue;
@@ -299,7 +300,7 @@ namespace eWallet
 
 		#region WAL Functions adapted from CardEditForm.cs
 		
-		protected bool AddFieldToGrid(int nFieldId, DataGridView dgvFieldValues, bool fDisplayMode, bool fSuppressEmptyFields, bool fShowInsertPasswordButton, bool fDisplayEmptyCustomValues)
+		protected bool AddFieldToGrid(int nFieldId, DataGridView dgvFieldValues, bool fDisplayMode, bool fSuppressEmptyFields, bool fShowInsertPasswordButton, bool fDisplayEmptyCustomValues = false)
 		{
 			Card card = new Card(wallet, cardId);
 			FieldKind fldKind = card.GetFieldKind(nFieldId);
@@ -367,7 +368,7 @@ namespace eWallet
 				dgvValueCell.Style.ForeColor = Color.Blue;
 				dgvValueCell.Style.Font = linkFieldFont;
 			}
-			else if(fldKind == Wallet.FieldKindSkype && GeneralUtilities.DisplaySkypeFields())
+			else if(fldKind == Wallet.FieldKindSkype && GeneralUtilities.IsSkypeInstalled())
 			{
 				dgvValueCell.Style.ForeColor = Color.Blue;
 				dgvValueCell.Style.Font = linkFieldFont;
@@ -437,7 +438,7 @@ namespace eWallet
 
 		protected void OpenPhone(string field)
 		{
-			if (!GeneralUtilities.DisplaySkypeFields())
+			if (!GeneralUtilities.IsSkypeInstalled())
 			{
 				return;
 			}

@@ -1,4 +1,5 @@
 using System.Drawing;
+using DBWalletDotNet;
 
 namespace eWallet {
     public struct CardDisplayData {

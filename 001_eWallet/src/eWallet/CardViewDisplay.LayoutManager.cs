@@ -9,6 +9,7 @@ using DevComponents.DotNetBar;
 using eWallet.Properties;
 using App.Licensing;
 using NAIboCWO2UxrObq9ugb;
+using PInvoke = NAIboCWO2UxrObq9ugb.Utilities;
 
 namespace eWallet
 {
@@ -590,7 +591,7 @@ namespace eWallet
 						if (fieldKind == FieldKind.URL ||
 							fieldKind == FieldKind.Browser ||
 							fieldKind == FieldKind.EMail ||
-							(fieldKind == FieldKind.Phone && PInvoke.CanCallPhone()))
+							(fieldKind == FieldKind.Phone && PInvoke.IsSkypeInstalled()))
 						{
 							Color backgroundColor = card.BackgroundColor.HasValue ? card.BackgroundColor.Value : Color.White;
 							if (card.Gradient == ShowHide.Hide)

@@ -12,6 +12,7 @@ using DBWalletDotNet;
 using eWallet.Properties;
 using NAIboCWO2UxrObq9ugb;
 using Persistence;
+using PInvoke = NAIboCWO2UxrObq9ugb.Utilities;
 
 namespace eWallet
 {
@@ -347,7 +348,7 @@ namespace eWallet
 						cfi.FieldKind == FieldKind.EMail ||
 						cfi.FieldKind == FieldKind.Browser || 
 						(cfi.FieldKind == FieldKind.Phone &&
-						 PInvoke.CanCallPhone()))
+						 PInvoke.IsSkypeInstalled()))
 					{
 						detailsDataGridView.Cursor = Cursors.Hand;
 						return;
@@ -553,7 +554,7 @@ namespace eWallet
 				(cardFaceItem.FldKind == FieldKind.URL ||
 				cardFaceItem.FldKind == FieldKind.Browser ||
 				cardFaceItem.FldKind == FieldKind.EMail || 
-				(cardFaceItem.FldKind == FieldKind.Phone  && PInvoke.CanCallPhone())))
+				(cardFaceItem.FldKind == FieldKind.Phone  && PInvoke.IsSkypeInstalled())))
 			{
 				cardPictureBox.Cursor = Cursors.Hand;
 			}
@@ -915,7 +916,7 @@ namespace eWallet
 			int x = maxBitmapWidth - img.Width - CardPictureOffset;
 			int y;
 			CardDisplayData cdd = CardDisplay.displayData[(int)new Card(Wallet, CardId).Kind.Value];
-			if (cdd.CardIconPosition == CardIconPositionType.TopRight)
+			if (cdd.CardIconPosition == CardIconPosition.TopRight)
 			{
 				y = CardPictureOffset;
 			}

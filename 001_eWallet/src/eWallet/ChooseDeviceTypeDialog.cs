@@ -10,6 +10,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using SyncDotNet;
 
 using System.Runtime.CompilerServices;
 

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using SyncDotNet;
 using System.IO;
+using CalterioMessageDialog = eWallet.CalterioMessageForm;
 
 namespace eWallet
 {

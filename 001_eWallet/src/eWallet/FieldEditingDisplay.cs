@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using DBWalletDotNet;
-using PasswordGenerator;
+using FieldsPanel = Layout.FillScrollPanel;
 using DevComponents.Editors;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
@@ -17,7 +17,7 @@ namespace eWallet
     /// <summary>
     /// Card contents editing UI control.
     /// </summary>
-    public class FieldEditingDisplay : CardDisplay
+    public class EditFieldsDisplay : CardDisplay
     {
         /// <summary>
         /// Index of the field value column.
@@ -65,9 +65,16 @@ namespace eWallet
         /// Constructor. Creates card editing UI.
         /// </summary>
         /// <param name="cardPanel">Expandable panel to display card details in.</param>
-        public FieldEditingDisplay(ExpandablePanel cardPanel) : base(cardPanel, null, null)
+        public EditFieldsDisplay(ExpandablePanel cardPanel) : base(cardPanel, null, null)
         {
         }
+
+        /// <summary>
+        /// Set by the main window before ShowCard when the user asked to edit the card's notes.
+        /// This view shows only the field grid, with no notes area to focus, so the value is only
+        /// kept.
+        /// </summary>
+        public bool editNotesArea { get; set; }
 
         /// <summary>
         /// Gets CalterioDataView instance that is used for card display.
@@ -108,7 +115,7 @@ namespace eWallet
             SetupEditFieldDataViewColumns();
            
             editFieldDataView.ReadOnly = Wallet.IsReadOnly;
-            scrollingPanel.AttachToPanel(CardPanel);
+            scrollingPanel.HostInPanel(CardPanel);
 
             editFieldDataView.SizeToFitParentScrollingPanel();
 
@@ -291,7 +298,7 @@ namespace eWallet
         /// <summary>
         /// Updates displayed name of the current field.
         /// </summary>
-        public void UpdateNameOfCurrentField(string name)
+        public void UpdateCurrentFieldLabel(string name)
         {
             editFieldDataView.Rows[editFieldDataView.CurrentCell.RowIndex].Cells[0].Value = name;
         }
@@ -300,7 +307,7 @@ namespace eWallet
         /// <summary>
         /// Updates displayed value of the current field.
         /// </summary>
-        public void UpdateValueOfCurrentField(string value)
+        public void UpdateCurrentFieldValue(string value)
         {
             editFieldDataView.Rows[editFieldDataView.CurrentCell.RowIndex].Cells[1].Value = value;
             editFieldDataView.RefreshEdit();
@@ -310,7 +317,7 @@ namespace eWallet
         /// <summary>
         /// Updates displayed value of the field identified by its field id.
         /// </summary>
-        public void UpdateValueOfField(int fieldId, string value)
+        public void UpdateFieldValue(int fieldId, string value)
         {
             CardFieldInfo cardFieldInfo;
 
@@ -331,7 +338,7 @@ namespace eWallet
         /// <summary>
         /// Updates field type of the current field.
         /// </summary>
-        public void UpdateFieldTypeOfCurrentField(FieldKind fieldKind)
+        public void UpdateCurrentFieldType(FieldKind fieldKind)
         {
             ((CardFieldInfo)editFieldDataView.Rows[editFieldDataView.CurrentCell.RowIndex].Tag).FieldKind = fieldKind;
         }
@@ -482,7 +489,6 @@ namespace eWallet
                 titlecell.ReadOnly = true;
                 titlecell.HeaderText = Properties.Resources.gridColumnName;
                 titlecell.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
-                titlecell.Selected = false;
                 titlecell.SortMode = DataGridViewColumnSortMode.NotSortable;
 
                 editFieldDataView.Columns.Add(titlecell);
@@ -495,7 +501,6 @@ namespace eWallet
                 valuecell.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
                 valuecell.HeaderText = Properties.Resources.gridColumnValue;
                 valuecell.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
-                valuecell.Selected = false;
                 valuecell.ReadOnly = false;
                 valuecell.SortMode = DataGridViewColumnSortMode.NotSortable;
 
@@ -657,7 +662,7 @@ namespace eWallet
             {
                 card.SetFieldValue(cardFieldInfo.FieldId, newFieldValue);
 
-                CardStore.CardSaver.SaveCard(card, Wallet);
+                Persistence.PersistenceExtensions.UpdateCardSafely(card, Wallet);
             }
             catch (FieldTooLongArgumentException)
             {

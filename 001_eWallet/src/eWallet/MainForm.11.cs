@@ -29,6 +29,7 @@ using Persistence;
 using CardKind = DBWalletDotNet.CardKind;
 using Fonts = eWallet.Properties.Resources;
 using Wallet = DBWalletDotNet.Wallet;
+using NumericConversions = NAIboCWO2UxrObq9ugb.Utilities;
 
 namespace eWallet
 {
@@ -447,7 +448,7 @@ namespace eWallet
                 {
                     try
                     {
-                        System.Windows.Clipboard.Clear();
+                        System.Windows.Forms.Clipboard.Clear();
                         break;
                     }
                     catch (System.Runtime.InteropServices.ExternalException)

@@ -8,6 +8,7 @@ using DevComponents.DotNetBar;
 using eWallet.Properties;
 using RegistrationCards;
 using Persistence;
+using Main = SyncDotNet.Main;
 
 namespace eWallet
 {

@@ -199,7 +199,7 @@ namespace eWallet
                 col.Width.Absolute = cardTree.ClientRectangle.Width - cardTree.Margin.Left - cardTree.Margin.Right;
                 
                 cardTree.Columns.Add(col);
-                cardTree.TileSize = new Size(cardTree.ClientSize.Width - cardTree.Margin.Left - cardTree.Margin.Right, 36.ScaleHeightByDpi());
+                cardTree.TileSize = new Size(cardTree.ClientSize.Width - cardTree.Margin.Left - cardTree.Margin.Right, NAIboCWO2UxrObq9ugb.Utilities.ScaleHeightByDpi(36));
                 
                 ElementStyle style = new ElementStyle();
                 

@@ -22,6 +22,7 @@ using eWallet.Properties;
 using System.Runtime.InteropServices.ComTypes;
 using NAIboCWO2UxrObq9ugb;
 using Persistence;
+using TextValidation = NAIboCWO2UxrObq9ugb.Utilities;
 
 namespace eWallet
 {
@@ -640,7 +641,7 @@ namespace eWallet
         {
             if ((activeView != null) && !ribbonPanelAccounts.Visible)
             {
-                activeView.CommitChanges();
+                activeView.SaveNote();
             }
         }
 
@@ -787,7 +788,7 @@ namespace eWallet
 
         private void OnNotesSaveClick( object sender, EventArgs e )
         {
-            activeView.CommitChanges();
+            activeView.SaveNote();
             AttachFileToCard();
         }
 

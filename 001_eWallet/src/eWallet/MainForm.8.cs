@@ -13,6 +13,8 @@ using eWallet.Properties;
 using NAIboCWO2UxrObq9ugb;
 using RecentWalletsData;
 using App.Views;
+using DpiHelper = NAIboCWO2UxrObq9ugb.Utilities;
+using Clipboard = System.Windows.Forms.Clipboard;
 
 namespace eWallet
 {

@@ -26,6 +26,8 @@ using NAIboCWO2UxrObq9ugb;
 using Persistence;
 using RecentWalletsData;
 using RegistrationCards;
+using OpenWalletForm = eWallet.OpenWalletDialog;
+using StringUtilities = NAIboCWO2UxrObq9ugb.Utilities;
 
 namespace eWallet
 {

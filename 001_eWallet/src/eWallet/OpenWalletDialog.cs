@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Globalization;
 using DevComponents.DotNetBar;
 using SyncDotNet;
+using ListColumnSorter = ListSorting.ListViewItemComparer;
 
 namespace eWallet
 {
@@ -29,6 +30,15 @@ namespace eWallet
         {
             get { return m_walletFileToOpen; }
         }
+
+        /// <summary>
+        /// True when the user asked to read about cloud wallets instead of opening one. This
+        /// dialog has no control for that, so it is always false.
+        /// </summary>
+        public bool ShowCloudWalletInfo
+        {
+            get { return false; }
+        }
         #endregion
 
         #region Event Handlers
@@ -44,7 +54,7 @@ namespace eWallet
         {
             this.listViewRecentlyUsedWallets.Columns.Add(Properties.Resources.Name, (int)(this.listViewRecentlyUsedWallets.ClientSize.Width * 0.5));
             this.listViewRecentlyUsedWallets.Columns.Add(Properties.Resources.Location, (int)(this.listViewRecentlyUsedWallets.ClientSize.Width * 0.5));
-            StringCollection recentlyUsedWalletFiles = WalletScheme.GetRecentlyUsedWalletFiles();
+            StringCollection recentlyUsedWalletFiles = RecentWalletsData.RecentWalletsStore.GetRecentWallets();
             if (recentlyUsedWalletFiles == null)
                 return;
             foreach (string recentlyUsedWalletFile in recentlyUsedWalletFiles)

@@ -22,8 +22,8 @@ namespace eWallet {
         private int detailsRequiredHeight;
         
         static PictureCardDisplay() {
-            imageInset = NAIboCWO2UxrObq9ugb.DpiHelper.ScaleHeightByDpi(imageMargins);
-            detailsInset = NAIboCWO2UxrObq9ugb.DpiHelper.ScaleWidthByDpi(notesAreaMargins);
+            imageInset = NAIboCWO2UxrObq9ugb.Utilities.ScaleHeightByDpi(imageMargins);
+            detailsInset = NAIboCWO2UxrObq9ugb.Utilities.ScaleWidthByDpi(notesAreaMargins);
         }
         
         public bool editNotesArea {
@@ -88,7 +88,7 @@ namespace eWallet {
             this.DetailsAndNotesPanel.Visible = true;
             if (((enabletips 
                         && (this._noPictureControl != null)) 
-                        && (NAIboCWO2UxrObq9ugb.DpiHelper.GetDpiScale() < 1.26))) {
+                        && (NAIboCWO2UxrObq9ugb.Utilities.GetDpiScale() < 1.26))) {
                 this._noPictureBalloon.Enabled = true;
                 this._noPictureBalloon.ShowBalloon(this._noPictureControl);
             }

@@ -662,7 +662,7 @@ namespace eWallet
                         Brush brush;
                         Font font;
                         if ((fieldKind == FieldKind.WebLogin) || (fieldKind == FieldKind.Url) || (fieldKind == FieldKind.Email) ||
-                            (fieldKind == FieldKind.Phone && FeatureGate.ResourceTextHelper.CanMakeVoipCall()))
+                            (fieldKind == FieldKind.Phone && NAIboCWO2UxrObq9ugb.Utilities.IsSkypeInstalled()))
                         {
                             brush = new SolidBrush(Color.Blue);
                             font = new Font(fonts[field.FontNumber].FontFamily, fonts[field.FontNumber].Size, fonts[field.FontNumber].Style | FontStyle.Underline);
@@ -901,8 +901,9 @@ namespace eWallet
         private CardFaceItem cardFaceItemsHovered;
 
         public StandardViewDisplay(ExpandablePanel cardPanel, ExpandablePanel detailsPanel, CalterioTextBox cardNote, ContextMenuBar contextMenuBarCardPanel, ButtonItem buttonCardContextMenu)
-            : base(cardPanel, detailsPanel, cardNote, contextMenuBarCardPanel, buttonCardContextMenu)
+            : base(cardPanel, contextMenuBarCardPanel, buttonCardContextMenu)
         {
+            this.cardNote = cardNote;
             superTooltipStandardViewDisplay = new SuperTooltip();
             superTooltipStandardViewDisplay.BeforeTooltipDisplay += new SuperTooltipEventHandler(superTooltipStandardViewDisplay_BeforeTooltipDisplay);
         }
@@ -953,6 +954,26 @@ namespace eWallet
                 cardFaceImage.Dispose();
                 cardFaceImage = null;
             }
+        }
+
+        /// <summary>
+        /// The text box beside the card that shows the card's notes.
+        /// </summary>
+        private CalterioTextBox cardNote;
+
+        /// <summary>
+        /// Puts the card's notes into the notes box, which can be edited unless readOnly.
+        /// </summary>
+        private void ShowCardNotes(bool readOnly)
+        {
+            if (cardNote == null)
+            {
+                return;
+            }
+
+            Card card = new Card(Wallet, CardId);
+            cardNote.Text = card.Notes ?? string.Empty;
+            cardNote.ReadOnly = readOnly;
         }
 
         public void Resize()
@@ -1155,7 +1176,7 @@ namespace eWallet
                             if (selectedRowCard.IsHiddenFieldsStateRemembered)
                             {
                                 selectedRowCard.HiddenFields = isShow ? ShowHide.Show : ShowHide.Hide;
-                                CardStore.CardSaver.Save(selectedRowCard, Wallet);
+                                Persistence.PersistenceExtensions.UpdateCardSafely(selectedRowCard, Wallet);
                             }
                         }
                         else
@@ -1180,7 +1201,7 @@ namespace eWallet
                 if (e.ColumnIndex == 1)
                     if ((cardFieldInfo.FieldKind == FieldKind.Url) || (cardFieldInfo.FieldKind == FieldKind.WebLogin) ||
                         (cardFieldInfo.FieldKind == FieldKind.Email) || 
-                        (cardFieldInfo.FieldKind == FieldKind.Phone && FeatureGate.ResourceTextHelper.CanMakeVoipCall()))
+                        (cardFieldInfo.FieldKind == FieldKind.Phone && NAIboCWO2UxrObq9ugb.Utilities.IsSkypeInstalled()))
                     {
                         dataGridCard.Cursor = Cursors.Hand;
                         return;
@@ -1284,7 +1305,7 @@ namespace eWallet
                             if (card.IsHiddenFieldsStateRemembered)
                             {
                                 card.HiddenFields = isShow ? ShowHide.Show : ShowHide.Hide;
-                                CardStore.CardSaver.Save(card, Wallet);
+                                Persistence.PersistenceExtensions.UpdateCardSafely(card, Wallet);
                             }
                         }
                         else
@@ -1344,7 +1365,7 @@ namespace eWallet
             if ((cardFaceItem != null) &&
                 ((cardFaceItem.FldKind == FieldKind.Url) || cardFaceItem.FldKind == FieldKind.WebLogin ||
                  (cardFaceItem.FldKind == FieldKind.Email) ||
-                 (cardFaceItem.FldKind == FieldKind.Phone && FeatureGate.ResourceTextHelper.CanMakeVoipCall())))
+                 (cardFaceItem.FldKind == FieldKind.Phone && NAIboCWO2UxrObq9ugb.Utilities.IsSkypeInstalled())))
             {
                 cardFaceImage.Cursor = Cursors.Hand;
             }

@@ -10,6 +10,7 @@ using DevComponents.DotNetBar.Controls;
 using DBWalletDotNet;
 using ListSorting;
 using SyncDotNet;
+using Main = SyncDotNet.Main;
 
 namespace eWallet
 {

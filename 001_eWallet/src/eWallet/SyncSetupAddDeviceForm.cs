@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Net;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using SyncDotNet;
 
 namespace eWallet
 {

@@ -7,6 +7,7 @@
  */
 using DevComponents.DotNetBar;
 using System;
+using SyncDotNet;
 
 namespace eWallet
 {

@@ -229,6 +229,11 @@ namespace DevComponents.DotNetBar.Controls
 	/// <summary>A straight line across the control.</summary>
 	public class Line : Control
 	{
+		public Line()
+		{
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);

@@ -10,12 +10,12 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using BraviMex;
+using CalterioDotNetLibrary;
 using Diagnostics;
 
 namespace App.Licensing
 {
-	internal static class Program
+	internal static partial class Program
 	{
 		/// <summary>
 		/// Matched without regard to case, and only when it is the sole argument.

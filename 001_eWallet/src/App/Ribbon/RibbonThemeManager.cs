@@ -8,6 +8,7 @@ using App.Licensing;
 using Persistence;
 using NAIboCWO2UxrObq9ugb;
 using Properties = eWallet.Properties;
+using TextUtilities = NAIboCWO2UxrObq9ugb.Utilities;
 
 namespace App.Ribbon
 {
@@ -50,6 +51,38 @@ namespace App.Ribbon
         public WindowsSchemeKind WindowsScheme()
         {
             return (WindowsSchemeKind)Properties.Settings.Default.WindowsScheme;
+        }
+
+        /// <summary>
+        /// The scheme in use; the same as WindowsScheme(), under the names the main window calls.
+        /// </summary>
+        public WindowsSchemeKind CurrentWindowsScheme()
+        {
+            return WindowsScheme();
+        }
+
+        /// <summary>
+        /// Same as WindowsScheme().
+        /// </summary>
+        public WindowsSchemeKind GetWindowsScheme()
+        {
+            return WindowsScheme();
+        }
+
+        /// <summary>
+        /// Same as WindowsScheme().
+        /// </summary>
+        public WindowsSchemeKind GetWindowsSchemeKind()
+        {
+            return WindowsScheme();
+        }
+
+        /// <summary>
+        /// Same as WindowsScheme().
+        /// </summary>
+        public WindowsSchemeKind TZIAgilvSL()
+        {
+            return WindowsScheme();
         }
 
         public WindowsColorKind WindowsColorScheme()
@@ -692,7 +725,20 @@ namespace App.Ribbon
             Office2010 = 2,
             Windows7 = 3,
             Office2013 = 4,
-            Office2016 = 5
+            Office2016 = 5,
+            // Schemes of the newer theme menus; ApplyWindowsScheme keeps the current look for them.
+            Classic = 6,
+            Metro = 7,
+            Windows = 8,
+            Native = 9,
+            Dark = 10,
+            // The density choices, kept in the same setting.
+            Automatic = 11,
+            Compact = 12,
+            Normal = 13,
+            Comfortable = 14,
+            Spacious = 15,
+            Touch = 16
         }
 
         public enum WindowsColorKind
@@ -701,7 +747,18 @@ namespace App.Ribbon
             Blue = 1,
             Silver = 2,
             Glass = 3,
-            Custom = 4
+            Custom = 4,
+            // Colours of earlier versions, read only when their settings are migrated; the
+            // Windows 7 ones are the black and blue of today.
+            Windows7Black = Black,
+            Windows7Blue = Blue,
+            Office2007 = 5,
+            Office2007InkBlue = 8,
+            // Accent choices of the newer theme menus.
+            Default = 9,
+            Light = 10,
+            Dark = 11,
+            WindowsAccent = 12
         }
 
         public enum WindowsStyleKind
@@ -709,7 +766,12 @@ namespace App.Ribbon
             Complete = 0,
             Professional = 1,
             Simply = 2,
-            Custom = 3
+            Custom = 3,
+            // Styles of the newer theme menu.
+            Blend = 4,
+            Glass7and8 = 5,
+            Onyx = 6,
+            MostRecentlyUsed = 7
         }
 
         public enum CardPanelColorKind
@@ -718,7 +780,11 @@ namespace App.Ribbon
             Black = 1,
             Blue = 2,
             Silver = 3,
-            Custom = 4
+            Custom = 4,
+            // Backgrounds of the newer background menu.
+            Light = 5,
+            Medium = 6,
+            Dark = 7
         }
 
         public enum RibbonImageKind

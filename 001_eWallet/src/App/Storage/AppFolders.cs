@@ -138,5 +138,91 @@ namespace App.Storage
 			}
 			return backupPath;
 		}
+
+		/// <summary>
+		/// The user's application data folder of the program (the same as
+		/// PathToDataFilesThatMayBeSharedByMultipleUsers); it is not created here.
+		/// </summary>
+		public static string GetAppDataFolder()
+		{
+			return PathToDataFilesThatMayBeSharedByMultipleUsers();
+		}
+
+		/// <summary>
+		/// The user's application data folder of the program, created first when createIfMissing
+		/// is true.
+		/// </summary>
+		public static string EnsureUserAppDataFolder(bool createIfMissing)
+		{
+			return Folder(GetAppDataFolder(), createIfMissing);
+		}
+
+		/// <summary>
+		/// A working folder for temporary copies of wallets, under the local application data.
+		/// </summary>
+		public static string GetTempFolder(bool createIfMissing)
+		{
+			return Folder(Path.Combine(PathToLocalDataFiles(), "Temp"), createIfMissing);
+		}
+
+		/// <summary>
+		/// The working folder of the card templates, where the template wallet is used.
+		/// </summary>
+		public static string GetTemplateWalletPath(bool createIfMissing)
+		{
+			return Folder(Path.Combine(GetAppDataFolder(), "Templates"), createIfMissing);
+		}
+
+		/// <summary>
+		/// The working folder of the card templates; the same folder as GetTemplateWalletPath.
+		/// </summary>
+		public static string GetTemplatesPath(bool createIfMissing)
+		{
+			return GetTemplateWalletPath(createIfMissing);
+		}
+
+		/// <summary>
+		/// The folder of the user's own card icons (.ico files), inside the graphics and sounds
+		/// folder.
+		/// </summary>
+		public static string GetCustomIconsPath(bool createIfMissing)
+		{
+			return Folder(Path.Combine(PathToAppSpecificResources(createIfMissing), "Card Icons"), createIfMissing);
+		}
+
+		/// <summary>
+		/// The folder against which a card's linked picture, stored as a relative path, is
+		/// found: the graphics and sounds folder.
+		/// </summary>
+		public static string DefaultAttachedFileFolder(bool createIfMissing)
+		{
+			return PathToAppSpecificResources(createIfMissing);
+		}
+
+		/// <summary>
+		/// The folder of the program's files (the same as PathToExeDirectory).
+		/// </summary>
+		public static string ProgramFolder()
+		{
+			return PathToExeDirectory();
+		}
+
+		/// <summary>
+		/// The folder a file dialog opens in to pick a picture for a card: the graphics and
+		/// sounds folder, so that a picture chosen there can be linked by a relative path.
+		/// </summary>
+		public static string SelectCurrentDocumentFolder(bool createIfMissing)
+		{
+			return PathToAppSpecificResources(createIfMissing);
+		}
+
+		private static string Folder(string path, bool createIfMissing)
+		{
+			if (createIfMissing)
+			{
+				Directory.CreateDirectory(path);
+			}
+			return path;
+		}
 	}
 }

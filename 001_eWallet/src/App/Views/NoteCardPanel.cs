@@ -29,7 +29,7 @@ namespace App.Views
 
         #region Public methods
 
-        public string NoteText()
+        public string GetText()
         {
             if (notesTextBox == null)
                 return string.Empty;
@@ -37,7 +37,7 @@ namespace App.Views
             return notesTextBox.Text;
         }
 
-        public void SetNoteText(string value)
+        public void SetText(string value)
         {
             if (notesTextBox != null)
             {
@@ -46,12 +46,21 @@ namespace App.Views
             }
         }
 
-        public void ApplyFontSize(short? value)
+        public void UpdateFontSize(short? value)
         {
             if (notesTextBox != null)
             {
                 notesTextBox.Font = new Font("Tahoma", GetNoteFontDisplaySize(value).Value, FontStyle.Regular, GraphicsUnit.Point);
             }
+        }
+
+        /// <summary>
+        /// Shows the note in the size just chosen from the card font-size menu (the card's stored
+        /// FontSize); the same as UpdateFontSize.
+        /// </summary>
+        public void SetCardFontSizeMenuFromSize(short? value)
+        {
+            UpdateFontSize(value);
         }
 
         #endregion

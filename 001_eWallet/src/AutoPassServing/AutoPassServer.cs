@@ -189,7 +189,7 @@ namespace AutoPassServing
 				DrainSocket(receiveArgs.AcceptSocket);
 
 				Match m = infoRequestRegex.Match(data);
-				if (m != null && m.Groups.Count >= 2)
+				if (m != null && m.Success)
 				{
 					long num = long.Parse(m.Groups[1].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
 

@@ -215,8 +215,18 @@ namespace eWallet
                         WalletTargetLinks.SetDirection(link, Direction.NotSyncing, null);
                         TryLink(NewFtpTarget(editFtp), link.WalletPath, edit.SyncDirection);
                     }
-                    else if (edit.SyncDirection != link.Direction)
-                        WalletTargetLinks.SetDirection(link, edit.SyncDirection, ConfirmChangeWalletPath);
+                    else
+                    {
+                        if (editFtp != null)
+                        {
+                            ftp.Name = editFtp.LocationName;
+                            ftp.Password = editFtp.Password;
+                        }
+                        else if (edit is EditBlackBerryDialog)
+                            link.Target.Name = ((EditBlackBerryDialog)edit).LocationName;
+                        if (edit.SyncDirection != link.Direction)
+                            WalletTargetLinks.SetDirection(link, edit.SyncDirection, ConfirmChangeWalletPath);
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -25,7 +25,7 @@ namespace SyncDotNet
             {
                 throw InternalIssue.Exceptions.createAccessIssue(156u);
             }
-            return !Module1.getHasPassword(cloudWalletData);
+            return Module1.getHasPassword(cloudWalletData);
         }
 
         public override void RemoveDeviceId(Boolean upload)
@@ -91,6 +91,7 @@ namespace SyncDotNet
             cloudWalletNameWithExtension = Path.ChangeExtension(cloudWalletName, "cwlt");
             if (dataProvider.downloadWalletWithName(cloudWalletNameWithExtension, getDownloadedCloudWalletPath(), ref downloadedRevision) == CloudCacheResult.Success)
             {
+                md5 = downloadedRevision;
                 return true;
             }
             return false;
@@ -103,9 +104,10 @@ namespace SyncDotNet
             if (!String.IsNullOrEmpty(tempDownloadPath) && File.Exists(getDownloadedCloudWalletPath()))
             {
                 cloudWalletNameWithExtension = Path.ChangeExtension(cloudWalletName, "cwlt");
-                uploadRevision = null;
+                uploadRevision = md5;
                 if (dataProvider.uploadWalletWithName(cloudWalletNameWithExtension, getDownloadedCloudWalletPath(), ref uploadRevision) == CloudCacheResult.Success)
                 {
+                    md5 = uploadRevision;
                     return true;
                 }
             }

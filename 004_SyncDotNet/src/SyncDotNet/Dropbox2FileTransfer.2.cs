@@ -30,7 +30,7 @@ namespace SyncDotNet
                 error = 5;
                 return null;
             }
-            return FinishLogin(client, client.GetAccessTokenFromAuthCode(code.Trim()), ref error);
+            return FinishLogin(client, () => client.GetAccessTokenFromAuthCode(code.Trim()), ref error);
         }
 
         public Dropbox2AccountInfo VerifyLoginInfo(String userToken, String userSecret, Dropbox2LoginPrompt loginPrompt, ref int error)
@@ -54,11 +54,28 @@ namespace SyncDotNet
                 error = 5;
                 return null;
             }
-            return FinishLogin(client, client.GetAccessTokenFromRedirectUri(uri, this.dropboxLoginRedirectUrl), ref error);
+            return FinishLogin(client, () => client.GetAccessTokenFromRedirectUri(uri, this.dropboxLoginRedirectUrl), ref error);
         }
 
-        private static Dropbox2AccountInfo FinishLogin(Dropbox2Client client, DropboxLoginResult result, ref int error)
+        /// <summary>
+        /// Exchanges the code (through exchange) for a token and reads the account; a refused code gives 2.
+        /// </summary>
+        private static Dropbox2AccountInfo FinishLogin(Dropbox2Client client, Func<DropboxLoginResult> exchange, ref int error)
         {
+            DropboxLoginResult result;
+            try
+            {
+                result = exchange();
+            }
+            catch (DropboxUnauthorizedException)
+            {
+                result = DropboxLoginResult.Deny;
+            }
+            catch (DropboxException)
+            {
+                error = 3;
+                return null;
+            }
             switch (result)
             {
                 case DropboxLoginResult.Success:

@@ -1,7 +1,8 @@
 /*
  * An FTP server folder that holds a copy of each linked wallet. The password is kept in the
  * target's registry key encrypted for the current user. TestConnection lists the folder to check
- * the settings the user entered.
+ * the settings the user entered; the sync downloads and uploads the wallet copies through
+ * Download and Upload.
  */
 using System;
 using System.Globalization;
@@ -34,7 +35,20 @@ namespace SyncDotNet
         public Int32 Port { get; private set; }
         public String Folder { get; private set; }
         public String UserName { get; private set; }
-        public String Password { get; internal set; }
+        private String password;
+
+        /// <summary>
+        /// The password for UserName; once the target is saved, a new one is saved with it.
+        /// </summary>
+        public String Password
+        {
+            get { return this.password; }
+            set
+            {
+                this.password = value;
+                this.SaveValues();
+            }
+        }
 
         /// <summary>
         /// Lists the folder on the server. Returns null when that works, otherwise the reason it
@@ -74,6 +88,54 @@ namespace SyncDotNet
                 {
                     return ex.Message;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Downloads the file of that name from the target's folder to destPath; false when the
+        /// server has no such file. A refused login throws a WebException (NotLoggedIn).
+        /// </summary>
+        internal Boolean Download(String fileName, String destPath, String password)
+        {
+            FtpWebRequest request = CreateRequest(this.ServerType, this.Host, this.Port, this.Folder, fileName, this.UserName, password, WebRequestMethods.Ftp.DownloadFile);
+            try
+            {
+                using (WebResponse response = request.GetResponse())
+                using (Stream source = response.GetResponseStream())
+                using (FileStream dest = File.Create(destPath))
+                {
+                    source.CopyTo(dest);
+                }
+                return true;
+            }
+            catch (WebException ex)
+            {
+                FtpWebResponse response = ex.Response as FtpWebResponse;
+                if (response != null && response.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
+                {
+                    File.Delete(destPath);
+                    return false;
+                }
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Uploads sourcePath to the target's folder under fileName, replacing the file there.
+        /// </summary>
+        internal void Upload(String sourcePath, String fileName, String password)
+        {
+            FtpWebRequest request = CreateRequest(this.ServerType, this.Host, this.Port, this.Folder, fileName, this.UserName, password, WebRequestMethods.Ftp.UploadFile);
+            using (FileStream source = File.OpenRead(sourcePath))
+            {
+                request.ContentLength = source.Length;
+                using (Stream dest = request.GetRequestStream())
+                {
+                    source.CopyTo(dest);
+                }
+            }
+            using (WebResponse response = request.GetResponse())
+            {
             }
         }
 

@@ -7,7 +7,7 @@ using SyncDotNet.Cloud_Storage;
 
 namespace SyncDotNet
 {
-    public class GDriveTarget : CloudTarget
+    public partial class GDriveTarget : CloudTarget
     {
         private String permissionId;
         private String refreshToken;

@@ -3,7 +3,7 @@ using System;
 
 namespace SyncDotNet
 {
-    public class OneDriveTarget : CloudTarget
+    public partial class OneDriveTarget : CloudTarget
     {
         public override int GetHashCode()
         {

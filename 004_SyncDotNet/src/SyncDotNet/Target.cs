@@ -20,10 +20,21 @@ namespace SyncDotNet
             this.Location = location;
         }
 
+        private String name;
+
         /// <summary>
-        /// The name the user gave the target; null when it has none.
+        /// The name the user gave the target; null when it has none. Once the target is saved, a
+        /// new name is written to its registry key too.
         /// </summary>
-        public String Name { get; internal set; }
+        public String Name
+        {
+            get { return this.name; }
+            set
+            {
+                this.name = value;
+                this.SaveValues();
+            }
+        }
 
         /// <summary>
         /// Where the target keeps its wallets: a folder, a server location, an account id or a device id.
@@ -46,6 +57,23 @@ namespace SyncDotNet
         internal String BSVFETqnL2TlIuuBHqYd59y
         {
             get { return this.Location; }
+        }
+
+        /// <summary>
+        /// Writes the target's values to its registry key, once it has been saved there.
+        /// </summary>
+        internal void SaveValues()
+        {
+            if (this.RegistryKeyName == null)
+                return;
+            using (RegistryKey targetKey = TargetQuickList.BBNPI7P0Vm5e3tTWYn1Jm6X(this, true))
+            {
+                if (targetKey == null)
+                    return;
+                if (this.name == null)
+                    targetKey.DeleteValue("Name", false);
+                this.WriteValues(targetKey);
+            }
         }
 
         /// <summary>

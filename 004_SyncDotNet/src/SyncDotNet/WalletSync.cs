@@ -9,7 +9,9 @@
  *     sides keeps the local version, and the log says so. Without a base copy nothing counts as
  *     deleted. The first sync to an empty target copies the local wallet there.
  *   NotSyncing: nothing.
- * A missing local wallet is created from the target's copy when the program agrees.
+ * A missing local wallet is created from the target's copy when the program agrees. A server or
+ * cloud target's copy is first downloaded to a temporary file (WalletSync.Remote.cs), synced like a
+ * folder's, and uploaded again before the base copy is saved.
  */
 using System;
 using System.Collections.Generic;
@@ -21,7 +23,7 @@ using DBWalletDotNet;
 
 namespace SyncDotNet
 {
-    internal sealed class WalletSync
+    internal sealed partial class WalletSync
     {
         /// <summary>
         /// How one link ended.
@@ -72,14 +74,21 @@ namespace SyncDotNet
                 return Outcome.Skipped;
             }
             FolderTarget folder = this.link.Target as FolderTarget;
-            if (folder == null)
+            if (folder == null && !(this.link.Target is FtpTarget) && !(this.link.Target is CloudTarget))
             {
                 this.log.Error("Syncing with this kind of target is not available.");
                 return Outcome.Failed;
             }
             try
             {
-                return this.SyncWithCopy(localPath, folder);
+                if (folder == null)
+                    return this.SyncWithRemote(localPath);
+                if (!Directory.Exists(folder.Location))
+                {
+                    this.log.Error(String.Format("The folder {0} cannot be found.", folder.Location));
+                    return Outcome.Failed;
+                }
+                return this.SyncWithCopy(localPath, folder.GetWalletCopyPath(localPath), null);
             }
             catch (Exception ex)
             {
@@ -89,14 +98,13 @@ namespace SyncDotNet
             }
         }
 
-        private Outcome SyncWithCopy(String localPath, FolderTarget folder)
+        /// <summary>
+        /// Syncs the local wallet with the target's copy at copyPath. When the copy was written,
+        /// publish (if any) hands it back to the target before the base copy is saved; a false
+        /// return fails the link.
+        /// </summary>
+        private Outcome SyncWithCopy(String localPath, String copyPath, Func<Boolean> publish)
         {
-            if (!Directory.Exists(folder.Location))
-            {
-                this.log.Error(String.Format("The folder {0} cannot be found.", folder.Location));
-                return Outcome.Failed;
-            }
-            String copyPath = folder.GetWalletCopyPath(localPath);
             Boolean copyExists = File.Exists(copyPath);
             if (!File.Exists(localPath))
             {
@@ -147,6 +155,8 @@ namespace SyncDotNet
                         return outcome;
                     break;
             }
+            if (this.TargetChanged && publish != null && !publish())
+                return Outcome.Failed;
             this.SaveBase(localPath);
             return Outcome.Synced;
         }

@@ -96,10 +96,10 @@ namespace ka6g7JAJlU9XWPxvYacJa1Ic
                     target = DropboxTarget.FromKey(targetKey);
                     break;
                 case "GDrive":
-                    target = new GDriveTarget();
+                    target = GDriveTarget.FromKey(targetKey);
                     break;
                 case "OneDrive":
-                    target = new OneDriveTarget();
+                    target = OneDriveTarget.FromKey(targetKey);
                     break;
                 case "iPhone":
                     target = new IPhoneTarget(name, location);

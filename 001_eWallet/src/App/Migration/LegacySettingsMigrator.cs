@@ -56,7 +56,8 @@ namespace App.Migration
 					PersistenceExtensions.SaveSettingsSafely(Properties.Settings.Default);
 				}
 			}
-			catch (System.Configuration.SettingsPropertyNotFoundException)
+			// Mono does not implement GetPreviousVersion: no previous version can be read there either.
+			catch (Exception e) when (e is System.Configuration.SettingsPropertyNotFoundException || e is NotImplementedException)
 			{
 				Properties.Settings.Default.WindowsScheme = 0;
 				Properties.Settings.Default.WindowsColorScheme = (int)WindowsColorKind.Windows7Blue;

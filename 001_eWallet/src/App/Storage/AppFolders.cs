@@ -13,12 +13,12 @@ namespace App.Storage
 
 		public static string PathToDataFilesThatMayBeSharedByMultipleUsers()
 		{
-			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Calterio Software\eWallet");
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Calterio Software", "eWallet");
 		}
 
 		public static string PathToLocalDataFiles()
 		{
-			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Calterio Software\eWallet");
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Calterio Software", "eWallet");
 		}
 
 		private static string _cachedExePath = string.Empty;
@@ -65,11 +65,11 @@ namespace App.Storage
 			{
 				// first preference is My Documents, if the folder exists there
 				string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-				documentsPath = Path.Combine(documentsPath, @"eWallet\Graphics and Sounds");
+				documentsPath = Path.Combine(documentsPath, "eWallet", "Graphics and Sounds");
 
 				// else, we default to the per-user path
 				graphicsAndSoundsPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-				graphicsAndSoundsPath = Path.Combine(graphicsAndSoundsPath, @"Calterio Software\eWallet\Graphics and Sounds");
+				graphicsAndSoundsPath = Path.Combine(graphicsAndSoundsPath, "Calterio Software", "eWallet", "Graphics and Sounds");
 
 				if (Directory.Exists(documentsPath))
 				{
@@ -101,7 +101,7 @@ namespace App.Storage
 		public static string PathToWalletBackups(bool createIfMissing)
 		{
 			string backupPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-			backupPath = Path.Combine(backupPath, @"Calterio Software\eWallet\Wallet Backups");
+			backupPath = Path.Combine(backupPath, "Calterio Software", "eWallet", "Wallet Backups");
 			if (createIfMissing)
 			{
 				Directory.CreateDirectory(backupPath);
@@ -125,7 +125,7 @@ namespace App.Storage
 				eWallet.Properties.Settings.Default.AutoBackupPath == "default")
 			{
 				backupPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-				backupPath = Path.Combine(backupPath, @"Calterio Software\eWallet\Wallet Backups");
+				backupPath = Path.Combine(backupPath, "Calterio Software", "eWallet", "Wallet Backups");
 			}
 			else
 			{

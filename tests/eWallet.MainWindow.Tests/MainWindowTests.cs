@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using DBWalletDotNet;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Controls;
 using Xunit;
 
 namespace eWallet.MainWindow.Tests
@@ -371,6 +372,12 @@ namespace eWallet.MainWindow.Tests
             Pump();
             Assert.DoesNotContain(AllNodes(results.Nodes), node => node.Text == "Visa" || node.Text == "Amex");
             Assert.NotEmpty(results.Nodes);
+            TextBoxX box = Find<TextBoxX>(window, "searchTextBox");
+            Assert.True(box.ButtonCustom.Visible);
+            box.Controls.OfType<Button>().First().PerformClick();
+            Pump();
+            Assert.Equal("", box.Text);
+            Assert.Empty(results.Nodes);
             AssertNoErrors();
         }
 

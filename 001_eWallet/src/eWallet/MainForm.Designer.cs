@@ -1018,6 +1018,8 @@ namespace eWallet
             this.searchTextBox.PreventEnterBeep = true;
             this.searchTextBox.ButtonCustom2.Visible = true;
             this.searchTextBox.TextChanged += new EventHandler(this.OnRefreshClick);
+            this.searchTextBox.ButtonCustomClick += new EventHandler(this.OnClearSearchClick);
+            this.searchTextBox.ButtonCustom2Click += new EventHandler(this.OnRefreshClick);
             this.searchTextBox.KeyPress += new KeyPressEventHandler(this.OnSearchBoxKeyPress);
 
             this.cardTree2.Name = "cardTree2";

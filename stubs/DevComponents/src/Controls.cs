@@ -18,6 +18,22 @@ namespace DevComponents.DotNetBar.Controls
 
 		public InputButtonSettings ButtonCustom2 { get; } = new InputButtonSettings();
 
+		public TextBoxX()
+		{
+			ButtonCustom.Button.Text = "\u00D7";
+			ButtonCustom2.Button.Text = "\u2026";
+			ButtonCustom.Button.Click += (s, e) => ButtonCustomClick?.Invoke(this, e);
+			ButtonCustom2.Button.Click += (s, e) => ButtonCustom2Click?.Invoke(this, e);
+			Controls.Add(ButtonCustom.Button);
+			Controls.Add(ButtonCustom2.Button);
+		}
+
+		/// <summary>Raised when the first custom button is clicked.</summary>
+		public event EventHandler ButtonCustomClick;
+
+		/// <summary>Raised when the second custom button is clicked.</summary>
+		public event EventHandler ButtonCustom2Click;
+
 		/// <summary>Grey hint shown in an empty box; kept as set.</summary>
 		public string WatermarkText { get; set; }
 

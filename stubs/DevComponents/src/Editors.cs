@@ -28,7 +28,20 @@ namespace DevComponents.Editors
 	/// <summary>Settings of a button inside an input control.</summary>
 	public class InputButtonSettings
 	{
-		public bool Visible { get; set; }
+		private bool visible;
+
+		/// <summary>The button shown at the right edge of the box that owns these settings.</summary>
+		internal readonly Button Button = new Button { Dock = DockStyle.Right, Width = 22, Visible = false, Cursor = Cursors.Default };
+
+		public bool Visible
+		{
+			get { return visible; }
+			set
+			{
+				visible = value;
+				Button.Visible = value;
+			}
+		}
 
 		public eShortcut Shortcut { get; set; }
 	}

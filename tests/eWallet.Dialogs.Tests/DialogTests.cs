@@ -14,7 +14,7 @@ using Xunit;
 
 namespace eWallet.Dialogs.Tests
 {
-    public class DialogTests : IDisposable
+    public partial class DialogTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "dlgtests-" + Guid.NewGuid().ToString("N"));
 

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace eWallet.MainWindow.Tests
 {
-    public class MainWindowTests : IDisposable
+    public partial class MainWindowTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "mwtests-" + Guid.NewGuid().ToString("N"));
         private readonly Dictionary<string, Action<Form>> answers = new Dictionary<string, Action<Form>>();

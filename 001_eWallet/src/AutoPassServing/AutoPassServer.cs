@@ -221,7 +221,7 @@ namespace AutoPassServing
 		{
 			try
 			{
-				string header = string.Format("HTTP/1.1 200 OK\r\nContent-Length: {0}\r\nConnection: close\r\nContent-Type: {1};\r\ncharset=UTF-8\r\nCache-Control: max-age=3600\r\n\r\n", body.Length, contentType);
+				string header = string.Format("HTTP/1.1 200 OK\r\nContent-Length: {0}\r\nConnection: close\r\nContent-Type: {1}; charset=UTF-8\r\nCache-Control: max-age=3600\r\n\r\n", body.Length, contentType);
 				socket.Send(Encoding.UTF8.GetBytes(header));
 				socket.Send(body);
 				socket.Shutdown(SocketShutdown.Both);

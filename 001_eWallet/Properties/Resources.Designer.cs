@@ -79,6 +79,9 @@ namespace eWallet.Properties {
         /// <summary>Looks up a localized string similar to Looking for Apple devices on the network....</summary>
         internal static string AddDeviceDialog_LookingForAppleDevices => ResourceManager.GetString("AddDeviceDialog_LookingForAppleDevices", resourceCulture);
         
+        /// <summary>Looks up a localized string similar to No Android devices connected by USB were found..</summary>
+        internal static string AddDeviceDialog_NoAndroidDevicesFound => ResourceManager.GetString("AddDeviceDialog_NoAndroidDevicesFound", resourceCulture);
+        
         /// <summary>Looks up a localized string similar to No BlackBerry devices were found..</summary>
         internal static string AddDeviceDialog_NoBlackBerryDevicesFound => ResourceManager.GetString("AddDeviceDialog_NoBlackBerryDevicesFound", resourceCulture);
         

@@ -127,6 +127,17 @@ namespace eWallet
 		}
 
 	    /// <summary>
+	    /// Event for setting device type to Android over Wi-Fi
+	    /// <param name="sender">Object sender</param>
+	    /// <param name="e">EventArgs</param>
+	    /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+		private void buttonAndroidWireless_Click(object sender, EventArgs e)
+		{
+			selectedDeviceType = DeviceType.AndroidWireless;
+		}
+
+	    /// <summary>
 	    /// Clean up any resources being used.
 	    /// </summary>
 	    /// <param name="disposing">Dispose flag</param>
@@ -164,6 +175,7 @@ namespace eWallet
 			this.buttonCancel = new ButtonX();
 			this.SuperTooltip1 = new SuperTooltip();
 			this.buttonAndroid = new ButtonX();
+			this.buttonAndroidWireless = new ButtonX();
 			this.SuspendLayout();
 			// 
 			// labelAndroid
@@ -256,11 +268,24 @@ namespace eWallet
 			this.SuperTooltip1.SetSuperTooltip( this.buttonAndroid, new DevComponents.DotNetBar.SuperTooltipInfo( resources.GetString( "buttonAndroid.SuperTooltip" ), resources.GetString( "buttonAndroid.SuperTooltip1" ), resources.GetString( "buttonAndroid.SuperTooltip2" ), null, null, ( ( DevComponents.DotNetBar.eTooltipColor )( resources.GetObject( "buttonAndroid.SuperTooltip3" ) ) ) ) );
 			this.buttonAndroid.Click += new System.EventHandler( this.buttonAndroid_Click );
 			// 
+			// buttonAndroidWireless
+			// 
+			this.buttonAndroidWireless.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
+			this.buttonAndroidWireless.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
+			this.buttonAndroidWireless.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.buttonAndroidWireless.Image = Properties.Resources.AndroidImage();
+			this.buttonAndroidWireless.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
+			resources.ApplyResources( this.buttonAndroidWireless, "buttonAndroidWireless" );
+			this.buttonAndroidWireless.Name = "buttonAndroidWireless";
+			this.SuperTooltip1.SetSuperTooltip( this.buttonAndroidWireless, new DevComponents.DotNetBar.SuperTooltipInfo( resources.GetString( "buttonAndroidWireless.SuperTooltip" ), resources.GetString( "buttonAndroidWireless.SuperTooltip1" ), resources.GetString( "buttonAndroidWireless.SuperTooltip2" ), null, null, ( ( DevComponents.DotNetBar.eTooltipColor )( resources.GetObject( "buttonAndroidWireless.SuperTooltip3" ) ) ) ) );
+			this.buttonAndroidWireless.Click += new System.EventHandler( this.buttonAndroidWireless_Click );
+			// 
 			// $this
 			// 
 			resources.ApplyResources( this, "$this" );
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.buttonCancel;
+			this.Controls.Add( this.buttonAndroidWireless );
 			this.Controls.Add( this.buttonAndroid );
 			this.Controls.Add( this.buttonCancel );
 			this.Controls.Add( this.buttonRemoteLocation );
@@ -297,6 +322,7 @@ namespace eWallet
 		/// </summary>
 		private DevComponents.DotNetBar.SuperTooltip SuperTooltip1;
 		private DevComponents.DotNetBar.ButtonX buttonAndroid;
+		private DevComponents.DotNetBar.ButtonX buttonAndroidWireless;
 
 		/// <summary>
 		/// The device type chosen by the user.

@@ -72,9 +72,17 @@ namespace eWallet
 			{
 				device = Properties.Resources.IphoneOrIpodTouch;
 			}
-			else if (mSourceDeviceType == DeviceType.AndroidWireless)
+			else if (mSourceDeviceType == DeviceType.AndroidWireless || mSourceDeviceType == DeviceType.Android)
 			{
 				device = Properties.Resources.Android;
+			}
+			else if (mSourceDeviceType == DeviceType.WindowsMobile)
+			{
+				device = Properties.Resources.DeviceName_WindowsMobile;
+			}
+			else if (mSourceDeviceType == DeviceType.BlackBerry)
+			{
+				device = Properties.Resources.DeviceName_BlackBerry;
 			}
 
             if (!string.IsNullOrEmpty(device))
@@ -195,6 +203,10 @@ namespace eWallet
 					return;
 				}
 			}
+			else if (!this.RefreshConnectedTargets())
+			{
+				return;
+			}
 
 			// Select the first item.
 			if (listViewDevices.Items.Count > 0)
@@ -206,6 +218,49 @@ namespace eWallet
 					item.Focused = true;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Lists the Windows Mobile, BlackBerry or USB Android devices connected to this computer.
+		/// </summary>
+		/// <returns>true if targets were added; false, after telling the user, when none was found</returns>
+		private bool RefreshConnectedTargets()
+		{
+			SyncDotNet.Target[] activeTargets;
+			string notFound;
+			if (mSourceDeviceType == DeviceType.WindowsMobile)
+			{
+				activeTargets = SyncDotNet.AvailableTargets.GetWindowsMobile();
+				notFound = Properties.Resources.AddDeviceDialog_NoWindowsMobileDevicesFound;
+			}
+			else if (mSourceDeviceType == DeviceType.BlackBerry)
+			{
+				activeTargets = SyncDotNet.AvailableTargets.GetBlackBerry();
+				notFound = Properties.Resources.AddDeviceDialog_NoBlackBerryDevicesFound;
+			}
+			else
+			{
+				activeTargets = SyncDotNet.AvailableTargets.GetConnectedAndroid();
+				notFound = Properties.Resources.AddDeviceDialog_NoAndroidDevicesFound;
+			}
+
+			if (activeTargets == null || activeTargets.Length == 0)
+			{
+				MessageBoxEx.Show(notFound, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				DialogResult = DialogResult.Cancel;
+				return false;
+			}
+
+			foreach (SyncDotNet.Target target in activeTargets)
+			{
+				SyncDotNet.WindowsMobileTarget windowsMobile = target as SyncDotNet.WindowsMobileTarget;
+				ListViewItem item = listViewDevices.Items.Add(windowsMobile == null ? target.Location
+					: windowsMobile.IsConnected ? windowsMobile.Name + Properties.Resources.LocationName_IsConnected : windowsMobile.Name);
+				item.Tag = target;
+				item.ImageIndex = target is SyncDotNet.PocketPCTarget ? 0 : target is SyncDotNet.SmartphoneTarget ? 1 : target is SyncDotNet.BlackBerryTarget ? 5 : target is SyncDotNet.AndroidTarget ? 6 : -1;
+			}
+
+			return true;
 		}
 
 		private bool RefreshAvailableIPhoneTargets()

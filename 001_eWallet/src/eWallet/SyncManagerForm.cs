@@ -1,7 +1,8 @@
 /*
  * The sync manager: lists the sync locations of the wallet given (of every wallet when none is),
  * with the direction of each, and adds, edits and removes them. Add asks for the kind of location
- * and then hands over to its set-up dialog: a folder, an FTP server or a device. Add Dropbox signs
+ * and then hands over to its set-up dialog: a folder, an FTP server or a device (one found on the
+ * network is linked once the user gives the code it shows). Add Dropbox signs
  * in to a Dropbox account; with a wallet given it syncs that wallet with the account, otherwise it
  * offers to set up a local wallet from each wallet kept in the account, and lists those in
  * LocalWalletsSetupFromCloud. Edit changes the direction (and, for an FTP location, its server);
@@ -176,11 +177,22 @@ namespace eWallet
             {
                 using (SyncSetupAddDeviceForm addDevice = new SyncSetupAddDeviceForm(deviceType))
                 {
-                    if (addDevice.ShowDialog(this) == DialogResult.OK && addDevice.SelectedDeviceTarget != null)
+                    if (addDevice.ShowDialog(this) == DialogResult.OK && addDevice.SelectedDeviceTarget != null && AuthorizeDevice(addDevice.SelectedDeviceTarget, deviceType))
                         TryLink(addDevice.SelectedDeviceTarget, walletPath, Direction.Bidirectional);
                 }
             }
             RefreshLocations();
+        }
+
+        /// <summary>
+        /// A device found on the network asks for the code it shows before it is linked; other devices need none.
+        /// </summary>
+        private bool AuthorizeDevice(Target target, DeviceType deviceType)
+        {
+            if (!(target is IPhoneTarget || target is AndroidWirelessTarget))
+                return true;
+            using (SyncSetupEnterAuthorizationCodeForm enterCode = new SyncSetupEnterAuthorizationCodeForm(target, deviceType))
+                return enterCode.ShowDialog(this) == DialogResult.OK && enterCode.AuthorizationCodeValidated;
         }
 
         private static FtpTarget NewFtpTarget(EditFtpRemoteLocationDialog editFtp)

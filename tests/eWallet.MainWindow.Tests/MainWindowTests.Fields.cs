@@ -15,7 +15,7 @@ namespace eWallet.MainWindow.Tests
 {
     public partial class MainWindowTests
     {
-        /// <summary>Opens the given wallet file and gives a copy of a card of the category Bank.</summary>
+        /// <summary>A copy of the named card of the category Bank.</summary>
         private static Card BankCard(Wallet wallet, string name)
         {
             return new Card(wallet, wallet.Cards.IdFromName(wallet.Categories.IdFromName("Bank"), name));

@@ -172,7 +172,7 @@ namespace DBWalletDotNet
             set { record.RememberHidden = value; }
         }
 
-        public CornerShape? CornerShape { get { return (CornerShape?)record.Corner; } set { record.Corner = (int?)value; } }
+        public CornerShape? CornerShape { get { return (CornerShape?)(record.Corner ?? (int)DBWalletDotNet.CornerShape.Square); } set { record.Corner = (int?)value; } }
         public ViewKind? ViewKind { get { return (ViewKind?)record.ViewKind; } set { record.ViewKind = (int?)value; } }
 
         /// <summary>Where the card picture is drawn; None when unset.</summary>

@@ -682,10 +682,10 @@ namespace eWallet
                 if (null == card)
                     return;
 
-                if (((int)card.CornerShape) == (RoundedCornerItem.Checked ? 1 : 0))
+                if (((int)card.CornerShape) == (RoundedCornerItem.Checked ? 0 : 1))
                     return;
 
-                card.CornerShape = RoundedCornerItem.Checked ? CornerShape.Edgy : CornerShape.Rounded;
+                card.CornerShape = RoundedCornerItem.Checked ? CornerShape.Rounded : CornerShape.Edgy;
                 PersistenceExtensions.UpdateCardSafely(card, wallet);
             }
             RefreshItemView(selectedItem.Id);
@@ -702,10 +702,10 @@ namespace eWallet
                 if (null == card)
                     return;
 
-                if (((int)card.CornerShape) == (SquareCornerItem.Checked ? 0 : 1))
+                if (((int)card.CornerShape) == (SquareCornerItem.Checked ? 1 : 0))
                     return;
 
-                card.CornerShape = SquareCornerItem.Checked ? CornerShape.Rounded : CornerShape.Edgy;
+                card.CornerShape = SquareCornerItem.Checked ? CornerShape.Edgy : CornerShape.Rounded;
                 PersistenceExtensions.UpdateCardSafely(card, wallet);
             }
 

@@ -50,32 +50,36 @@ namespace eWallet
         private static class StartupPage
         {
             /// <summary>
-            /// Passed to UpdateRibbonGroupVisibility and SelectRibbonTabForDisplayMode.
+            /// Passed to UpdateRibbonGroupVisibility and SelectRibbonTabForDisplayMode. The callers
+            /// name one tab or tab group in several ways, so those names share its value: the Home
+            /// tab with no contextual group (wallet or nothing selected), the Card tab (a card
+            /// shown), the Category tab, the Picture Card tab, the Note Card tab (a note-style card,
+            /// a new note card), the Edit Fields tab (a card edited) and the Edit tab.
             /// </summary>
             internal enum CardAction
             {
                 None,
-                Advanced,
-                Card,
+                Wallet = None,
+                WalletExplorer = None,
+                NormalWallet = None,
+                TemplateWallet = None,
                 Cards,
+                Card = Cards,
+                StandardCard = Cards,
+                Open = Cards,
+                EditInert = Cards,
+                EditShortcut = Cards,
                 Categories,
-                Category,
-                DenkaCard,
+                Category = Categories,
                 Design,
-                Edit,
-                EditCard,
-                EditInert,
-                EditShortcut,
-                NormalWallet,
-                Open,
-                PinCard,
+                PinCard = Design,
                 Reports,
-                StandardCard,
-                TemplateWallet,
-                Tools,
-                ViewCard,
-                Wallet,
-                WalletExplorer
+                DenkaCard = Reports,
+                ViewCard = Reports,
+                Advanced,
+                Edit = Advanced,
+                EditCard = Advanced,
+                Tools
             }
         }
 

@@ -665,7 +665,7 @@ namespace DevComponents.DotNetBar
 		/// <summary>Raised while the mouse rests on a colour of the menu.</summary>
 		public event ColorPreviewEventHandler ColorPreview;
 
-		/// <summary>Raised when SelectedColor changes, by the user or by code.</summary>
+		/// <summary>Raised each time SelectedColor is set, by the user or by code, also to the same colour.</summary>
 		public event EventHandler SelectedColorChanged;
 
 		public Color SelectedColor
@@ -673,8 +673,6 @@ namespace DevComponents.DotNetBar
 			get { return selectedColor; }
 			set
 			{
-				if (selectedColor == value)
-					return;
 				selectedColor = value;
 				SelectedColorChanged?.Invoke(this, EventArgs.Empty);
 			}
@@ -727,6 +725,13 @@ namespace DevComponents.DotNetBar
 
 		/// <summary>Shown only while the tab and its group are visible.</summary>
 		internal bool Shown => Visible && (group == null || group.Visible);
+
+		/// <summary>The ribbon selects the tab before the tab's Click handlers run.</summary>
+		protected override void OnClick(EventArgs e)
+		{
+			Host?.ItemClicked(this);
+			base.OnClick(e);
+		}
 	}
 
 	/// <summary>

@@ -1026,6 +1026,7 @@ namespace eWallet
             this.cardTree2.Dock = DockStyle.Fill;
             this.cardTree2.AfterNodeSelect += new DevComponents.AdvTree.AdvTreeNodeEventHandler(this.OnWalletTreeNodeSelected);
             this.cardTree2.BeforeExpand += new DevComponents.AdvTree.AdvTreeNodeCancelEventHandler(this.OnWalletTreeBeforeExpand);
+            this.cardTree2.NodeDragFeedback += new DevComponents.AdvTree.TreeDragDropEventHandler(this.SelectDraggedNode);
             this.generalTabPanel.Name = "generalTabPanel";
             this.generalTabPanel.Controls.Add(this.cardTree2);
             this.generalTabPanel.TabItem = this.cardsTab;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Drawing.Text;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -30,7 +31,12 @@ namespace eWallet
 
         private int printItemIndex;
 
-        public static string[] fieldTypeNames;
+        /// <summary>
+        /// The names of the field kinds by (int)FieldKind, as the Field Type menu shows them; blank
+        /// for the kinds it doesn't offer. It has an entry for each of Enum.GetValues(typeof(FieldKind)).
+        /// </summary>
+        public static string[] fieldTypeNames = new string[] { "Text", "Phone Number", "E-mail Address", "Address", "Number", "", "", "Web Address", "User Name", "Password", "PIN", "Date" }
+            .Concat(new string[Enum.GetValues(typeof(DBWalletDotNet.FieldKind)).Length]).ToArray();
 
         WalletItemInfo selectedItem;
 

@@ -80,6 +80,8 @@ namespace DevComponents.AdvTree
 		public Node Node { get; }
 	}
 
+	public delegate void TreeDragDropEventHandler(object sender, TreeDragDropEventArgs e);
+
 	/// <summary>
 	/// A tree of nodes.
 	/// </summary>
@@ -126,11 +128,19 @@ namespace DevComponents.AdvTree
 			View.KeyDown += (s, e) => OnKeyDown(e);
 			View.KeyUp += (s, e) => OnKeyUp(e);
 			View.KeyPress += (s, e) => OnKeyPress(e);
+			View.ItemDrag += (s, e) =>
+			{
+				if ((e.Item as TreeNode)?.Tag is Node node && node.DragDropEnabled)
+					NodeDragFeedback?.Invoke(this, new TreeDragDropEventArgs(node));
+			};
 			Controls.Add(View);
 		}
 
 		/// <summary>Raised after a node was selected, by code or by the user.</summary>
 		public event AdvTreeNodeEventHandler AfterNodeSelect;
+
+		/// <summary>Raised while the user drags a node whose DragDropEnabled is true (nodes are not moved).</summary>
+		public event TreeDragDropEventHandler NodeDragFeedback;
 
 		/// <summary>Raised before a node expands; handlers may add its children or cancel.</summary>
 		public event AdvTreeNodeCancelEventHandler BeforeExpand;

@@ -3,6 +3,7 @@
  */
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DevComponents.DotNetBar
@@ -250,6 +251,36 @@ namespace DevComponents.DotNetBar
 		{
 			get { return base.Text; }
 			set { base.Text = Markup.ToPlain(value); }
+		}
+
+		/// <summary>
+		/// As on Windows: the button's DialogResult is the modal form's before the Click handlers run,
+		/// and the form closes after them unless a handler set the form's DialogResult back to None.
+		/// (Mono starts closing the form as soon as its DialogResult is set, so the result is first
+		/// put into Mono's field of the form, and set through the property after the handlers.)
+		/// </summary>
+		protected override void OnClick(EventArgs e)
+		{
+			Form form = FindForm();
+			FieldInfo field = typeof(Form).GetField("dialog_result", BindingFlags.NonPublic | BindingFlags.Instance);
+			DialogResult result = DialogResult;
+			if (form == null || !form.Modal || result == DialogResult.None || field == null)
+			{
+				base.OnClick(e);
+				return;
+			}
+			field.SetValue(form, result);
+			DialogResult = DialogResult.None;
+			try
+			{
+				base.OnClick(e);
+			}
+			finally
+			{
+				DialogResult = result;
+			}
+			if (form.DialogResult != DialogResult.None)
+				form.DialogResult = form.DialogResult;
 		}
 	}
 

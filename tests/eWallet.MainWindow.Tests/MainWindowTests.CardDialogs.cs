@@ -1,8 +1,10 @@
 /*
- * A refused OK keeps a dialog open (a taken template name); making a second field a Password asks
+ * A refused OK keeps a dialog open (a taken template or card name); making a second field a Password asks
  * first; dragging a tree node selects it.
  */
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -14,32 +16,42 @@ namespace eWallet.MainWindow.Tests
 {
     public partial class MainWindowTests
     {
-        [Fact]
-        public void ATakenTemplateNameKeepsTheDialogOpen()
+        /// <summary>Answers a dialog with a taken name, notes whether it then stays open, and answers again with a free name.</summary>
+        private void AnswerTakenThenFree(string type, string box, string taken, string free, List<string> stayedOpen)
         {
-            StartOn("Template");
-            Select("Visa");
-            string name = "Visa " + System.IO.Path.GetFileName(folder);
-            bool stayed = false;
-            answers["EnterTemplateNameDialog"] = form => form.BeginInvoke((Action)(() =>
+            answers[type] = form => form.BeginInvoke((Action)(() =>
             {
-                Enter(form, "textBoxTemplateName", "Password");
+                Enter(form, box, taken);
                 Press(form, "buttonOK");
-                stayed = form.Visible;
-                Enter(form, "textBoxTemplateName", name);
-                Press(form, "buttonOK");
+                form.BeginInvoke((Action)(() =>
+                {
+                    if (form.Visible)
+                        stayedOpen.Add(type);
+                    Enter(form, box, free);
+                    Press(form, "buttonOK");
+                }));
             }));
+        }
+
+        [Fact]
+        public void ATakenTemplateOrCardNameKeepsTheDialogOpen()
+        {
+            string path = StartOn("Taken");
+            Select("Visa");
+            string template = "Visa " + Path.GetFileName(folder);
+            List<string> stayedOpen = new List<string>();
+            AnswerTakenThenFree("EnterTemplateNameDialog", "textBoxTemplateName", "Password", template, stayedOpen);
             Click("buttonSaveAsTemplate");
-            for (int i = 0; i < 40 && !answered.Any(form => form.IsDisposed); i++)
-                Pump();
-            Assert.True(stayed);
+            AnswerTakenThenFree("NewCardDialog", "textBoxName", "Amex", "Gold", stayedOpen);
+            Click("buttonHomeNewCard");
+            Assert.Equal(new[] { "EnterTemplateNameDialog", "NewCardDialog" }, stayedOpen);
             Assert.Single(messages);
             Assert.Empty(errors);
-            window.Close();
+            Assert.Equal(new[] { "Amex", "Gold", "Visa" }, CardNames(path));
             using (Wallet templates = new Wallet())
             {
                 templates.Open(Templates.Path, false);
-                Assert.Contains(templates.Cards.AllCards, id => new Card(templates, id).Name == name);
+                Assert.Contains(templates.Cards.AllCards, id => new Card(templates, id).Name == template);
             }
         }
 

@@ -82,6 +82,7 @@ namespace eWallet.MainWindow.Tests
             Assert.Equal(2, messages.Count);
             Assert.Empty(errors);
             window.Close();
+            Pump();
             using (Wallet wallet = OpenWallet(path))
             using (Card card = new Card(wallet, wallet.Cards.IdFromName(wallet.Categories.IdFromName("Bank"), "Mail")))
                 Assert.Equal(FieldKind.Password, card.GetFieldKind(32792));

@@ -387,6 +387,7 @@ namespace eWallet.MainWindow.Tests
             Start(Path.Combine(folder, "Gone.wlt"));
             Assert.Contains("Gone.wlt", messages.Single());
             Assert.Empty(Tree.Nodes);
+            Assert.False(new[] { "CardsTab", "CategoriesTab", "DesignTab", "ReportsTab", "AdvancedTab" }.Any(TabShown));
             window.Close();
             string path = MakeWallet("Cancelled");
             answers["EnterPasswordForm"] = form => Press(form, "buttonCancel");

@@ -922,6 +922,12 @@ namespace eWallet
             InitTab(this.DesignTab, "DesignTab", "Picture Card", this.ribbonPanel, this.DesignGroup, new EventHandler(this.HandleSelectionChanged));
             InitTab(this.ReportsTab, "ReportsTab", "Note Card", this.ribbonPanelAccounts, this.ReportsGroup, new EventHandler(this.OnLoadSelectedCard));
             InitTab(this.AdvancedTab, "AdvancedTab", "Edit Fields", this.ribbonPanelHome, this.AdvancedGroup, new EventHandler(this.OnFieldTabShown));
+            // The contextual tabs show once a card or category is shown (UpdateRibbonGroupVisibility).
+            this.CardsGroup.Visible = false;
+            this.CategoryGroup.Visible = false;
+            this.DesignGroup.Visible = false;
+            this.ReportsGroup.Visible = false;
+            this.AdvancedTab.Visible = false;
 
             //
             // ribbonControl

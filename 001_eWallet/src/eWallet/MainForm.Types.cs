@@ -53,8 +53,8 @@ namespace eWallet
             /// Passed to UpdateRibbonGroupVisibility and SelectRibbonTabForDisplayMode. The callers
             /// name one tab or tab group in several ways, so those names share its value: the Home
             /// tab with no contextual group (wallet or nothing selected), the Card tab (a card
-            /// shown), the Category tab, the Picture Card tab, the Note Card tab (a note-style card,
-            /// a new note card), the Edit Fields tab (a card edited) and the Edit tab.
+            /// shown), the Category tab, the Picture Card tab (a PIN card), the Note Card tab (a
+            /// simple card, a new note template), the Edit Fields tab (a card edited) and the Edit tab.
             /// </summary>
             internal enum CardAction
             {

@@ -922,6 +922,12 @@ namespace eWallet
             InitTab(this.DesignTab, "DesignTab", "Picture Card", this.ribbonPanel, this.DesignGroup, new EventHandler(this.HandleSelectionChanged));
             InitTab(this.ReportsTab, "ReportsTab", "Note Card", this.ribbonPanelAccounts, this.ReportsGroup, new EventHandler(this.OnLoadSelectedCard));
             InitTab(this.AdvancedTab, "AdvancedTab", "Edit Fields", this.ribbonPanelHome, this.AdvancedGroup, new EventHandler(this.OnFieldTabShown));
+            // The contextual tabs show once a card or category is shown (UpdateRibbonGroupVisibility).
+            this.CardsGroup.Visible = false;
+            this.CategoryGroup.Visible = false;
+            this.DesignGroup.Visible = false;
+            this.ReportsGroup.Visible = false;
+            this.AdvancedTab.Visible = false;
 
             //
             // ribbonControl
@@ -1026,6 +1032,7 @@ namespace eWallet
             this.cardTree2.Dock = DockStyle.Fill;
             this.cardTree2.AfterNodeSelect += new DevComponents.AdvTree.AdvTreeNodeEventHandler(this.OnWalletTreeNodeSelected);
             this.cardTree2.BeforeExpand += new DevComponents.AdvTree.AdvTreeNodeCancelEventHandler(this.OnWalletTreeBeforeExpand);
+            this.cardTree2.NodeDragFeedback += new DevComponents.AdvTree.TreeDragDropEventHandler(this.SelectDraggedNode);
             this.generalTabPanel.Name = "generalTabPanel";
             this.generalTabPanel.Controls.Add(this.cardTree2);
             this.generalTabPanel.TabItem = this.cardsTab;

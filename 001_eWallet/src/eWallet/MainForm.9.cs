@@ -497,6 +497,13 @@ namespace eWallet
             try
             {
                 WalletBase.Create(path, password, hint);
+                // A new wallet holds one top-level category, the place of its first card.
+                using (Wallet newWallet = new Wallet())
+                {
+                    newWallet.Open(path, false);
+                    newWallet.Categories.Add(new Category { Name = "My Cards" });
+                    newWallet.Commit();
+                }
             }
             catch (DBWalletException)
             {

@@ -32,7 +32,8 @@ namespace eWallet
 
         /// <summary>
         /// The panel shown on the right of the navigation pane: the wallet's status, a category's
-        /// details, the open-wallet page, a card, or the start page (no wallet open).
+        /// details, a card, or the start page with the recent wallets (no wallet open), which the
+        /// code also calls the open-wallet page.
         /// </summary>
         private enum DisplayMode
         {
@@ -40,7 +41,7 @@ namespace eWallet
             Category,
             Card,
             OpenWallet,
-            StartPage
+            StartPage = OpenWallet
         }
 
         /// <summary>

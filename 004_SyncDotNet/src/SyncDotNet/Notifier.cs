@@ -70,6 +70,8 @@ namespace SyncDotNet
             this.instanceMutex = new Mutex(false, GetMutexName(Process.GetCurrentProcess().Id));
             this.notifyMutex = new Mutex(false, "eWalletSyncNotify");
             Thread thread = new Thread(new ThreadStart(this.ListenForNotifications));
+            // The listener must not keep the process alive once the program's window is gone.
+            thread.IsBackground = true;
             this.listenerThread = thread;
             thread.Start();
         }

@@ -78,9 +78,9 @@ namespace App.Licensing
 				// Loading the user settings file failed, move it aside
 				MessageBoxEx.Show(global::eWallet.Properties.Resources.UserSettingsCorrupt, global::eWallet.Properties.Resources.UserSettingsCorruptCaption,
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
-				// The inner ConfigurationException carries the path of the settings file that
-				// failed to load.
-				string filename = ((System.Configuration.ConfigurationException)(x.InnerException)).Filename;
+				// The inner ConfigurationException, or under Mono the exception itself, carries the
+				// path of the settings file that failed to load.
+				string filename = ((x.InnerException as System.Configuration.ConfigurationException) ?? x).Filename;
 
 				if (!string.IsNullOrWhiteSpace(filename) && System.IO.File.Exists(filename))
 				{

@@ -272,6 +272,7 @@ namespace eWallet.MainWindow.Tests
             Settings["DatabaseFile"] = string.Empty;
             AnswerWizard("WelcomeWizardForm", "First");
             AnswerPassword("pw");
+            answers["NewCardDialog"] = form => Press(form, "buttonCancel");
             Start();
             string path = Path.Combine(folder, "First.wlt");
             Assert.Equal("First", Tree.Nodes[0].Text);

@@ -12,11 +12,11 @@ namespace SyncDotNet
         Errors,
         NeverSynced,
         // The outcome of a whole sync run, as the program reads it from Main.LastResult.
-        Success = AllSuccess,
-        Complete = Warnings,
-        CompleteWithErrors = Errors,
         Error,
         Busy,
-        Pushed
+        Pushed,
+        Success = AllSuccess,
+        Complete = Warnings,
+        CompleteWithErrors = Errors
     }
 }

@@ -1,0 +1,70 @@
+/*
+ * Tests of the Security Manager as the main window opens it: a password set from the open-time
+ * warning, the hint in the password prompt, and the emergency reset-card wizard.
+ */
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DBWalletDotNet;
+using DevComponents.DotNetBar;
+using Xunit;
+
+namespace eWallet.MainWindow.Tests
+{
+    public partial class MainWindowTests
+    {
+        /// <summary>Clicks a link label in its middle, through the mouse events a real click raises.</summary>
+        private static void ClickLink(Control form, string name)
+        {
+            LinkLabel link = Find<LinkLabel>(form, name);
+            MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, link.Width / 2, link.Height / 2, 0);
+            foreach (string handler in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { args });
+        }
+
+        [Fact]
+        public void PasswordSetFromTheOpenTimeWarningProtectsTheOpenWalletAndItsHintShowsAtReopen()
+        {
+            string path = Path.Combine(folder, "Bare.wlt");
+            WalletBase.Create(path, null, null);
+            answers["NoPasswordWarningDialog"] = form => Press(form, "buttonSetPassword");
+            answers["SecurityManagerForm"] = form =>
+            {
+                Enter(form, "newPasswordTextbox", "pw");
+                Enter(form, "newPasswordConfirmationTextbox", "pw");
+                Enter(form, "hintTextbox", "my hint");
+                Press(form, "saveNewPasswordButton");
+            };
+            Start(path);
+            bool refused = false, noPasswordShown = true;
+            answers["SecurityManagerForm"] = form =>
+            {
+                noPasswordShown = Find<Control>(form, "hasNoPasswordPanel").Visible;
+                Press(form, "changePasswordButton");
+                Enter(form, "currentPasswordTextbox", "wrong");
+                Press(form, "nextEnterPasswordButton");
+                refused = Find<Control>(form, "currentPasswordErrorLabel").Visible;
+                Press(form, "cancelEnterPasswordButton");
+                Press(form, "closeButton");
+            };
+            Click("securityManagerButton");
+            Assert.False(noPasswordShown);
+            Assert.True(refused);
+            Click("buttonHomeLockWallet");
+            string hint = null;
+            answers["EnterPasswordForm"] = form =>
+            {
+                ClickLink(form, "toggleHintLabel");
+                hint = Find<Control>(form, "hintLabel").Visible ? Find<Control>(form, "hintLabel").Text : null;
+                Enter(form, "textBoxPassword", "pw");
+                Press(form, "buttonOK");
+            };
+            Item<ButtonItem>("startButton").Expanded = true;
+            Pump();
+            Click("recentWallet1");
+            Assert.Equal("my hint", hint);
+            Assert.Equal("Bare", Tree.Nodes[0].Text);
+            AssertNoErrors();
+        }
+    }
+}

@@ -44,8 +44,7 @@ namespace eWallet.MainWindow.Tests
                 Enter(form, "currentPasswordTextbox", "wrong");
                 Press(form, "nextEnterPasswordButton");
                 refused = Find<Control>(form, "currentPasswordErrorLabel").Visible;
-                Press(form, "cancelEnterPasswordButton");
-                Press(form, "closeButton");
+                form.Close();
             };
             Click("securityManagerButton");
             Assert.False(noPasswordShown);
@@ -65,6 +64,37 @@ namespace eWallet.MainWindow.Tests
             Assert.Equal("my hint", hint);
             Assert.Equal("Bare", Tree.Nodes[0].Text);
             AssertNoErrors();
+        }
+
+        [Fact]
+        public void ResetCardWizardLeadsFromWelcomeToFinishAndMakesTheCard()
+        {
+            string path = StartOn("Reset");
+            string keys = null, location = null;
+            bool leftWizard = false;
+            answers["SecurityManagerForm"] = form =>
+            {
+                Press(form, "managePasswordResetButton");
+                Press(form, "welcomeNextButton");
+                Enter(form, "safeLocationTextBox", "Desk");
+                foreach (string next in new[] { "safeLocationNext", "chooseCategoryNext", "createCardNext", "cardCreatedNext" })
+                    Press(form, next);
+                keys = Find<Control>(form, "key1Label").Text;
+                Press(form, "noPrinterNext");
+                location = Find<Control>(form, "showSafeLocationLabel").Text;
+                Press(form, "setupCompleteNext");
+                leftWizard = Find<Control>(form, "hasPasswordPanel").Visible;
+                form.Close();
+            };
+            Click("securityManagerButton");
+            Assert.StartsWith("Key1: ", keys);
+            Assert.Equal("Desk", location);
+            Assert.True(leftWizard);
+            AssertNoErrors();
+            window.Close();
+            Pump();
+            using (Wallet wallet = OpenWallet(path))
+                Assert.NotEqual(0L, wallet.Cards.FindEmergencyResetCard());
         }
     }
 }

@@ -1327,8 +1327,8 @@ namespace eWallet
         }
 
         /// <summary>
-        /// Shared by the Cancel buttons of every wizard page and by the existing-card Back button;
-        /// dropping resetCard makes the next visit start over.
+        /// Shared by the Cancel buttons of every wizard page, the Finish button and the existing-card
+        /// Back button; dropping resetCard makes the next visit start over.
         /// </summary>
         private void OnResetExistingBackButtonClick(object sender, EventArgs e)
         {
@@ -1601,8 +1601,12 @@ namespace eWallet
             this.SwitchToView(this.viewResetSafeLocation);
         }
 
+        /// <summary>
+        /// Going on without printing leads to the keys for writing down.
+        /// </summary>
         private void OnCardCreatedNextButtonClick(object sender, EventArgs e)
         {
+            this.SwitchToView(this.viewResetNoPrinter);
         }
 
         private void OnNoPrinterButtonClick(object sender, EventArgs e)
@@ -2819,6 +2823,7 @@ namespace eWallet
             noPrinterNext.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueWithBackground;
             noPrinterNext.Name = "noPrinterNext";
             noPrinterNext.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
+            noPrinterNext.Click += new EventHandler(OnIWroteItDownButtonClick);
 
             resources.ApplyResources(labelX21, "labelX21");
             labelX21.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
@@ -2876,6 +2881,7 @@ namespace eWallet
             setupCompleteNext.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueWithBackground;
             setupCompleteNext.Name = "setupCompleteNext";
             setupCompleteNext.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
+            setupCompleteNext.Click += new EventHandler(OnResetExistingBackButtonClick);
 
             resources.ApplyResources(labelX27, "labelX27");
             labelX27.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;

@@ -3,10 +3,10 @@
  * warning, the hint in the password prompt, and the emergency reset-card wizard.
  */
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DBWalletDotNet;
-using DevComponents.DotNetBar;
 using Xunit;
 
 namespace eWallet.MainWindow.Tests
@@ -58,20 +58,19 @@ namespace eWallet.MainWindow.Tests
                 Enter(form, "textBoxPassword", "pw");
                 Press(form, "buttonOK");
             };
-            Item<ButtonItem>("startButton").Expanded = true;
-            Pump();
-            Click("recentWallet1");
+            window.Close();
+            Start(path);
             Assert.Equal("my hint", hint);
             Assert.Equal("Bare", Tree.Nodes[0].Text);
             AssertNoErrors();
         }
 
         [Fact]
-        public void ResetCardWizardLeadsFromWelcomeToFinishAndMakesTheCard()
+        public void ResetCardWizardLeadsFromWelcomeToFinishAndViewClosesTheSecurityManager()
         {
             string path = StartOn("Reset");
             string keys = null, location = null;
-            bool leftWizard = false;
+            bool leftWizard = false, viewClosed = false;
             answers["SecurityManagerForm"] = form =>
             {
                 Press(form, "managePasswordResetButton");
@@ -84,9 +83,16 @@ namespace eWallet.MainWindow.Tests
                 location = Find<Control>(form, "showSafeLocationLabel").Text;
                 Press(form, "setupCompleteNext");
                 leftWizard = Find<Control>(form, "hasPasswordPanel").Visible;
-                form.Close();
+                Press(form, "managePasswordResetButton");
+                Press(form, "viewCardButton");
+                viewClosed = form.DialogResult == DialogResult.OK;
+                if (!viewClosed)
+                    form.Close();
             };
             Click("securityManagerButton");
+            Pump();
+            Assert.True(viewClosed);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is SecurityManagerForm && form.Visible);
             Assert.StartsWith("Key1: ", keys);
             Assert.Equal("Desk", location);
             Assert.True(leftWizard);

@@ -1,0 +1,106 @@
+/*
+ * Tests of the Security Manager as the main window opens it: a password set from the open-time
+ * warning, the hint in the password prompt, and the emergency reset-card wizard.
+ */
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DBWalletDotNet;
+using Xunit;
+
+namespace eWallet.MainWindow.Tests
+{
+    public partial class MainWindowTests
+    {
+        /// <summary>Clicks a link label in its middle, through the mouse events a real click raises.</summary>
+        private static void ClickLink(Control form, string name)
+        {
+            LinkLabel link = Find<LinkLabel>(form, name);
+            MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, link.Width / 2, link.Height / 2, 0);
+            foreach (string handler in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { args });
+        }
+
+        [Fact]
+        public void PasswordSetFromTheOpenTimeWarningProtectsTheOpenWalletAndItsHintShowsAtReopen()
+        {
+            string path = Path.Combine(folder, "Bare.wlt");
+            WalletBase.Create(path, null, null);
+            answers["NoPasswordWarningDialog"] = form => Press(form, "buttonSetPassword");
+            answers["SecurityManagerForm"] = form =>
+            {
+                Enter(form, "newPasswordTextbox", "pw");
+                Enter(form, "newPasswordConfirmationTextbox", "pw");
+                Enter(form, "hintTextbox", "my hint");
+                Press(form, "saveNewPasswordButton");
+            };
+            Start(path);
+            bool refused = false, noPasswordShown = true;
+            answers["SecurityManagerForm"] = form =>
+            {
+                noPasswordShown = Find<Control>(form, "hasNoPasswordPanel").Visible;
+                Press(form, "changePasswordButton");
+                Enter(form, "currentPasswordTextbox", "wrong");
+                Press(form, "nextEnterPasswordButton");
+                refused = Find<Control>(form, "currentPasswordErrorLabel").Visible;
+                form.Close();
+            };
+            Click("securityManagerButton");
+            Assert.False(noPasswordShown);
+            Assert.True(refused);
+            Click("buttonHomeLockWallet");
+            string hint = null;
+            answers["EnterPasswordForm"] = form =>
+            {
+                ClickLink(form, "toggleHintLabel");
+                hint = Find<Control>(form, "hintLabel").Visible ? Find<Control>(form, "hintLabel").Text : null;
+                Enter(form, "textBoxPassword", "pw");
+                Press(form, "buttonOK");
+            };
+            window.Close();
+            Start(path);
+            Assert.Equal("my hint", hint);
+            Assert.Equal("Bare", Tree.Nodes[0].Text);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ResetCardWizardLeadsFromWelcomeToFinishAndViewClosesTheSecurityManager()
+        {
+            string path = StartOn("Reset");
+            string keys = null, location = null;
+            bool leftWizard = false, viewClosed = false;
+            answers["SecurityManagerForm"] = form =>
+            {
+                Press(form, "managePasswordResetButton");
+                Press(form, "welcomeNextButton");
+                Enter(form, "safeLocationTextBox", "Desk");
+                foreach (string next in new[] { "safeLocationNext", "chooseCategoryNext", "createCardNext", "cardCreatedNext" })
+                    Press(form, next);
+                keys = Find<Control>(form, "key1Label").Text;
+                Press(form, "noPrinterNext");
+                location = Find<Control>(form, "showSafeLocationLabel").Text;
+                Press(form, "setupCompleteNext");
+                leftWizard = Find<Control>(form, "hasPasswordPanel").Visible;
+                Press(form, "managePasswordResetButton");
+                Press(form, "viewCardButton");
+                viewClosed = form.DialogResult == DialogResult.OK;
+                if (!viewClosed)
+                    form.Close();
+            };
+            Click("securityManagerButton");
+            Pump();
+            Assert.True(viewClosed);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is SecurityManagerForm && form.Visible);
+            Assert.StartsWith("Key1: ", keys);
+            Assert.Equal("Desk", location);
+            Assert.True(leftWizard);
+            AssertNoErrors();
+            window.Close();
+            Pump();
+            using (Wallet wallet = OpenWallet(path))
+                Assert.NotEqual(0L, wallet.Cards.FindEmergencyResetCard());
+        }
+    }
+}

@@ -228,7 +228,7 @@ namespace eWallet
                     return;
                 }
 
-                if (!arg.StartsWith("ewalletwpcd://app-vendor.example/authorize"))
+                if (!arg.StartsWith("ewalletwpcd://alnonex.com/authorize"))
                 {
                     backupPath = arg;
                 }
@@ -355,15 +355,6 @@ namespace eWallet
 
             UpdateEmergencyResetStatus();
 
-            if (App.Licensing.Program.IsFirstInstance)
-            {
-                if ((Settings.Default.SyncOnStart == true) ||
-                    (Settings.Default.CloudSyncOnStart == true))
-                {
-                    StartSync(SyncStartMethod.eWalletStart);
-                }
-            }
-
             // Handling .wpcd file!
             bool stsCLOSED = false;
             if (!String.IsNullOrEmpty(backupPath))
@@ -381,6 +372,16 @@ namespace eWallet
                 EnableRibbonForSyncing();
             }
             this.ResumeLayout();
+
+            // The wallet of the start is open now, so the sync knows its password.
+            if (App.Licensing.Program.IsFirstInstance)
+            {
+                if ((Settings.Default.SyncOnStart == true) ||
+                    (Settings.Default.CloudSyncOnStart == true))
+                {
+                    StartSync(SyncStartMethod.eWalletStart);
+                }
+            }
 
             if (isBackupRunning)
             {

@@ -5,6 +5,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CalterioDotNetLibrary;
 using DBWalletDotNet;
 using SyncDotNet;
 using Xunit;
@@ -72,6 +76,60 @@ namespace eWallet.MainWindow.Tests
             string[] all = { "Amex", "Paypal", "Shop", "Visa" };
             Assert.Equal(all, CardNames(path));
             Assert.Equal(all, CardNames(copy));
+        }
+    
+        [Fact]
+        public void DropboxAuthorizeAddressGivenToALaterStartLinksTheAccountInTheRunningOne()
+        {
+            string account = Path.Combine(folder, "dropbox", "ann@example.com");
+            Directory.CreateDirectory(Path.Combine(account, "codes"));
+            File.WriteAllText(Path.Combine(account, "codes", "code1"), "");
+            Environment.SetEnvironmentVariable("DROPBOX_STANDIN_ROOT", Path.GetDirectoryName(account));
+            string name = "eWallet.Tests." + Guid.NewGuid().ToString("N");
+            string[] listed = null;
+            try
+            {
+                using (OneApplicationInstance running = new OneApplicationInstance(name))
+                {
+                    Assert.False(running.BringAlreadyRunningApplicationToForeground(null));
+                    string path = MakeWallet("Cloud");
+                    AnswerPassword("pw");
+                    // As Program.RunApplication starts the first instance.
+                    window = new MainForm(new[] { path }, new CustomExceptionHandler(), running);
+                    typeof(MainForm).Assembly.GetType("App.Licensing.Program").GetField("MainWindow").SetValue(null, window);
+                    window.Show();
+                    Pump();
+                    answers["DropboxLoginForm"] = form =>
+                    {
+                        // The page the browser is sent to (Mono's WebBrowser has no engine to show it).
+                        string page = (string)typeof(DropboxLoginForm).GetField("autorizeUrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        string state = page.Split('?', '&').Single(pair => pair.StartsWith("state="));
+                        using (OneApplicationInstance later = new OneApplicationInstance(name))
+                            Assert.True(later.BringAlreadyRunningApplicationToForeground("ewalletwpcd://alnonex.com/authorize?code=code1&" + state));
+                        for (int i = 0; i < 100 && form.Visible; i++)
+                        {
+                            Thread.Sleep(50);
+                            Application.DoEvents();
+                        }
+                        form.Close();
+                    };
+                    // Out of the driver's tick, which must answer the sign-in opened here.
+                    answers["SyncManagerForm"] = form => form.BeginInvoke((Action)(() =>
+                    {
+                        Press(form, "buttonAddDropbox");
+                        listed = Find<ListView>(form, "listViewLocations").Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+                        Press(form, "buttonClose");
+                    }));
+                    Click("buttonSyncManager");
+                    AssertNoErrors();
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DROPBOX_STANDIN_ROOT", null);
+                RemoveLinks();
+            }
+            Assert.Equal(new[] { "Dropbox (ann)" }, listed);
         }
     }
 }

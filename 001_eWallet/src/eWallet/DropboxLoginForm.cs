@@ -40,6 +40,15 @@ namespace eWallet
             if(!String.IsNullOrEmpty(autorizeUrl))
                 this.webBrowser.Navigate(autorizeUrl);
         }
+        /// <summary>
+        /// Takes the address the system browser was sent to, handed over by a later start of the
+        /// program, as if this browser had gone there.
+        /// </summary>
+        public void TakeRedirect(String url)
+        {
+            WebBrowserNavigated(this, new WebBrowserNavigatedEventArgs(new Uri(url)));
+        }
+
         private void WebBrowserNavigated(object sender, WebBrowserNavigatedEventArgs e)
         {
 

@@ -38,6 +38,16 @@ namespace eWallet
             }
 
             OneApplicationInstance.BringFormToFront(this);
+
+            // A Dropbox authorize address goes to the sign-in that waits for it.
+            string argument = (e as BringToForegroundEventArgs)?.Argument;
+            if (argument != null)
+            {
+                foreach (DropboxLoginForm login in Application.OpenForms.OfType<DropboxLoginForm>().ToArray())
+                {
+                    login.TakeRedirect(argument);
+                }
+            }
         }
 
         #region Create Shortcut

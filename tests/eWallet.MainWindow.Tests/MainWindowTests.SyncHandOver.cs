@@ -3,6 +3,7 @@
  * running window: a sync by another process, and the Dropbox authorize address of a sign-in.
  */
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -32,15 +33,13 @@ namespace eWallet.MainWindow.Tests
             }
         }
 
-        /// <summary>Links the wallet both ways with a folder that holds a copy of it with the card Paypal added; returns the copy.</summary>
-        private string LinkToFolderCopy(string path)
+        /// <summary>Copies the wallet into the folder "target" and adds the card Paypal to the copy; returns the copy.</summary>
+        private string CopyWithPaypal(string path)
         {
-            string target = Path.Combine(folder, "target");
-            string copy = Path.Combine(target, Path.GetFileName(path));
-            Directory.CreateDirectory(target);
+            string copy = Path.Combine(folder, "target", Path.GetFileName(path));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
             File.Copy(path, copy);
             AddCard(copy, "Paypal");
-            WalletTargetLinks.CreateWalletTargetLink(new FolderTarget("Target", target), path, null);
             return copy;
         }
 
@@ -54,7 +53,8 @@ namespace eWallet.MainWindow.Tests
         public void SyncOnStartMergesBothWaysTheWalletTheStartOpens()
         {
             string path = MakeWallet("Start");
-            string copy = LinkToFolderCopy(path);
+            string copy = CopyWithPaypal(path);
+            WalletTargetLinks.CreateWalletTargetLink(new FolderTarget("Target", Path.GetDirectoryName(copy)), path, null);
             AddCard(path, "Shop");
             // As in a new process, no password of the wallet is known yet.
             Wallet.CachedPasswords.Clear();
@@ -78,6 +78,37 @@ namespace eWallet.MainWindow.Tests
             Assert.Equal(all, CardNames(copy));
         }
     
+        [Fact]
+        public void SyncByAnotherProcessClosesAndReopensTheOpenWalletWithTheNewCard()
+        {
+            string path = MakeWallet("Shared");
+            string copy = CopyWithPaypal(path);
+            AnswerPassword("pw");
+            Start(path);
+            // The other process syncs the wallet both ways with the copy through the sync library.
+            string script = Path.Combine(folder, "sync.csx");
+            File.WriteAllText(script, string.Format("SyncDotNet.Main.PerformSync(new[] {{ new SyncDotNet.WalletTargetLink(new SyncDotNet.FolderTarget(\"Target\", @\"{0}\"), "
+                + "SyncDotNet.Direction.Bidirectional, @\"{1}\") }}, new SyncDotNet.PerformSyncDelegates(null, null, null, null, null, null), "
+                + "new System.Collections.Generic.Dictionary<string, string> {{ {{ @\"{1}\", \"pw\" }} }});", Path.GetDirectoryName(copy), path));
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            ProcessStartInfo start = new ProcessStartInfo("csharp", string.Format("-r:\"{0}/SyncDotNet.dll\" \"{1}\"", bin, script))
+                { UseShellExecute = false, RedirectStandardInput = true };
+            start.EnvironmentVariables["MONO_PATH"] = bin;
+            using (Process other = Process.Start(start))
+            {
+                other.StandardInput.Close();
+                for (int i = 0; i < 1200 && !other.HasExited; i++)
+                {
+                    Thread.Sleep(50);
+                    Application.DoEvents();
+                }
+                Assert.Equal(0, other.ExitCode);
+            }
+            Pump();
+            Assert.Contains(AllNodes(Tree.Nodes), node => node.Text == "Paypal");
+            AssertNoErrors();
+        }
+
         [Fact]
         public void DropboxAuthorizeAddressGivenToALaterStartLinksTheAccountInTheRunningOne()
         {

@@ -86,14 +86,19 @@ namespace SyncDotNet
                 for (int index = 0; index < processes.Length; ++index)
                 {
                     Process process = processes[index];
-                    if (process.ProcessName == processName)
+                    // A running instance is found by its listening pipe: under Mono neither named
+                    // mutexes nor the names of other processes are seen across processes.
                     {
-                        Boolean createdNew = true;
-                        new Mutex(false, GetMutexName(process.Id), out createdNew).Close();
-                        if (createdNew)
-                            continue;
                         s = new NamedPipeClientStream(GetPipeName(process.Id));
-                        s.Connect(5000);
+                        try
+                        {
+                            s.Connect(0);
+                        }
+                        catch (TimeoutException)
+                        {
+                            s.Close();
+                            continue;
+                        }
                         if (notification == Notification.SyncStarting)
                         {
                             StreamWriter streamWriter = new StreamWriter((Stream) s);

@@ -77,7 +77,7 @@ namespace eWallet.MainWindow.Tests
             Assert.Equal(all, CardNames(path));
             Assert.Equal(all, CardNames(copy));
         }
-    
+
         [Fact]
         public void SyncByAnotherProcessClosesAndReopensTheOpenWalletWithTheNewCard()
         {

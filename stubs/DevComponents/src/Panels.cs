@@ -326,6 +326,22 @@ namespace DevComponents.DotNetBar
 			MarkupLinkClick?.Invoke(this, new MarkupLinkClickEventArgs(name, href));
 		}
 
+		/// <summary>Mono's LinkLabel shows only a part of a text that is not left-aligned: such a text is drawn here whole.</summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			if (textAlignment == StringAlignment.Near)
+			{
+				base.OnPaint(e);
+				return;
+			}
+			TextFormatFlags flags = textAlignment == StringAlignment.Center ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Right;
+			flags |= textLineAlignment == StringAlignment.Near ? TextFormatFlags.Top : textLineAlignment == StringAlignment.Center ? TextFormatFlags.VerticalCenter : TextFormatFlags.Bottom;
+			if (WordWrap)
+				flags |= TextFormatFlags.WordBreak;
+			base.OnPaintBackground(e);
+			TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, flags);
+		}
+
 		private void Align()
 		{
 			int column = textAlignment == StringAlignment.Near ? 0 : textAlignment == StringAlignment.Center ? 1 : 2;

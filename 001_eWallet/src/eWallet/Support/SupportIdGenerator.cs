@@ -37,6 +37,7 @@ namespace eWallet.Support
 			if (!string.IsNullOrEmpty(value))
 			{
 				Properties.Settings.Default.SupportID = value;
+				Persistence.PersistenceExtensions.SaveSettingsSafely(Properties.Settings.Default);
 			}
 		}
 	}

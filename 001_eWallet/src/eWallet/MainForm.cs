@@ -44,7 +44,7 @@ namespace eWallet
 
         private bool suppressSelectionEvents;
 
-        private static string HelpFileName;
+        private static string HelpFileName = System.IO.Path.Combine("Help", "HelpTopics.html");
 
         static bool exportAborted = false;
         private string lastCardName;

@@ -144,7 +144,11 @@ namespace App.Ribbon
                 case WindowsSchemeKind.Office2007:
                     Properties.Settings.Default.WindowsStyle = 3;
                     Properties.Settings.Default.WindowsScheme = 1;
-                    Properties.Settings.Default.RibbonImage = -1;
+                    if (ribbonImage < -1 || ribbonImage >= ribbonImageNames.Length)
+                    {
+                        ribbonImage = -1;
+                    }
+                    Properties.Settings.Default.RibbonImage = ribbonImage;
                     if (WindowsColorScheme() == WindowsColorKind.Glass)
                     {
                         Properties.Settings.Default.WindowsColorScheme = 2;
@@ -199,6 +203,15 @@ namespace App.Ribbon
                         Properties.Settings.Default.WindowsColorScheme = 2;
                     }
                     Properties.Settings.Default.RibbonImage = -1;
+                    break;
+
+                case WindowsSchemeKind.Automatic:
+                case WindowsSchemeKind.Compact:
+                case WindowsSchemeKind.Normal:
+                case WindowsSchemeKind.Comfortable:
+                case WindowsSchemeKind.Spacious:
+                case WindowsSchemeKind.Touch:
+                    Properties.Settings.Default.WindowsScheme = (int)scheme;
                     break;
             }
 
@@ -453,7 +466,7 @@ namespace App.Ribbon
                     {
                         StyleManager.ChangeStyle(office2007Style, customColor);
                     }
-                    ribbonControl.BackgroundImage = null;
+                    ApplyRibbonImage(ribbonImage);
                     break;
 
                 case WindowsSchemeKind.Office2010:
@@ -726,13 +739,14 @@ namespace App.Ribbon
             Windows7 = 3,
             Office2013 = 4,
             Office2016 = 5,
-            // Schemes of the newer theme menus; ApplyWindowsScheme keeps the current look for them.
-            Classic = 6,
-            Metro = 7,
-            Windows = 8,
+            // Names of the newer theme menus for the schemes above.
+            Windows = VistaGlass,
+            Classic = Office2010,
+            Metro = Office2013,
+            // Schemes of the newer theme menus that no item sets.
             Native = 9,
             Dark = 10,
-            // The density choices, kept in the same setting.
+            // The density choices, kept in the same setting; ApplyWindowsScheme stores them and keeps the current look.
             Automatic = 11,
             Compact = 12,
             Normal = 13,
@@ -754,11 +768,11 @@ namespace App.Ribbon
             Windows7Blue = Blue,
             Office2007 = 5,
             Office2007InkBlue = 8,
-            // Accent choices of the newer theme menus.
-            Default = 9,
-            Light = 10,
-            Dark = 11,
-            WindowsAccent = 12
+            // Accent choices of the newer theme menus, by the colours above that they stand for.
+            Default = Blue,
+            Light = Silver,
+            Dark = Black,
+            WindowsAccent = Glass
         }
 
         public enum WindowsStyleKind
@@ -767,11 +781,11 @@ namespace App.Ribbon
             Professional = 1,
             Simply = 2,
             Custom = 3,
-            // Styles of the newer theme menu.
-            Blend = 4,
-            Glass7and8 = 5,
-            Onyx = 6,
-            MostRecentlyUsed = 7
+            // Names of the newer theme menu for the styles above.
+            Blend = Complete,
+            Glass7and8 = Professional,
+            Onyx = Simply,
+            MostRecentlyUsed = Custom
         }
 
         public enum CardPanelColorKind
@@ -781,10 +795,10 @@ namespace App.Ribbon
             Blue = 2,
             Silver = 3,
             Custom = 4,
-            // Backgrounds of the newer background menu.
-            Light = 5,
-            Medium = 6,
-            Dark = 7
+            // Backgrounds of the newer background menu, by the colours above that they stand for.
+            Light = Silver,
+            Medium = Blue,
+            Dark = Black
         }
 
         public enum RibbonImageKind

@@ -28,13 +28,17 @@ namespace eWallet.MainWindow.Tests
             Assert.True(Item<ButtonItem>(item).Checked, item + " shows no check mark");
         }
 
+        /// <summary>Opens a Style submenu as the user does, which sets its check marks, and closes it.</summary>
         private void OpenStyleMenu(string menu)
         {
-            Item<ButtonItem>("buttonStyle").Expanded = true;
-            Pump();
-            Item<ButtonItem>(menu).Expanded = true;
-            Pump();
-            Item<ButtonItem>("buttonStyle").Expanded = false;
+            foreach (bool open in new[] { true, false })
+            {
+                foreach (string name in open ? new[] { "buttonStyle", menu } : new[] { menu, "buttonStyle" })
+                {
+                    Item<ButtonItem>(name).Expanded = open;
+                    Pump();
+                }
+            }
         }
 
         [Fact]

@@ -415,6 +415,7 @@ namespace eWallet.MainWindow.Tests
             Item<ButtonItem>("startButton").Expanded = true;
             Pump();
             Click("recentWallet1");
+            Item<ButtonItem>("startButton").Expanded = false;
             Assert.True(refused);
             Assert.Equal("Lock", Tree.Nodes[0].Text);
             AssertNoErrors();

@@ -46,7 +46,6 @@ namespace eWallet.MainWindow.Tests
         {
             Settings["WindowsStyle"] = 0;
             StartOn("Style");
-            Image ribbonImage = null;
             ExpandablePanel panel = Find<ExpandablePanel>(window, "expandablePanel");
             Choose("buttonRibbonStyle", "buttonStyleOnyx");
             Assert.Equal(eStyle.Office2007Silver, StyleManager.Style);

@@ -271,6 +271,34 @@ namespace DevComponents.DotNetBar.Controls
 		public eRenderMode RenderMode { get; set; }
 
 		public Rendering.Office2007Renderer Renderer { get; set; }
+
+		private bool updating;
+
+		public new void BeginUpdate()
+		{
+			updating = true;
+			base.BeginUpdate();
+		}
+
+		public new void EndUpdate()
+		{
+			updating = false;
+			base.EndUpdate();
+		}
+
+		/// <summary>
+		/// Mono lays the items out only outside an update, yet a change of Enabled repaints them at once,
+		/// also inside one, and then fails on the stale layout: lay them out first.
+		/// </summary>
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			if (updating)
+			{
+				base.EndUpdate();
+				base.BeginUpdate();
+			}
+			base.OnEnabledChanged(e);
+		}
 	}
 
 	/// <summary>A progress bar that can show its text.</summary>

@@ -11,6 +11,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
+// The dialog drivers of two test classes would answer each other's dialogs: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace eWallet.Tests
 {
     public class AutoPassServerTests

@@ -49,7 +49,7 @@ namespace eWallet.MainWindow.Tests
                 WalletTargetLinks.SetDirection(link, Direction.NotSyncing, null);
         }
 
-        [Fact(Skip = "Passed on its branch but failed in a clean-clone CI run (the merged card was not in the tree); to be looked into")]
+        [Fact]
         public void SyncOnStartMergesBothWaysTheWalletTheStartOpens()
         {
             string path = MakeWallet("Start");
@@ -58,7 +58,9 @@ namespace eWallet.MainWindow.Tests
             AddCard(path, "Shop");
             // As in a new process, no password of the wallet is known yet.
             Wallet.CachedPasswords.Clear();
+            // Stored, as the Options dialog does: the first start of a version reloads the settings.
             Settings["SyncOnStart"] = true;
+            Settings.Save();
             SetFirstInstance(true);
             try
             {
@@ -70,6 +72,7 @@ namespace eWallet.MainWindow.Tests
             finally
             {
                 Settings["SyncOnStart"] = false;
+                Settings.Save();
                 SetFirstInstance(false);
                 RemoveLinks();
             }

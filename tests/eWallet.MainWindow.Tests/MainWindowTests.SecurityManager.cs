@@ -1,7 +1,9 @@
 /*
  * Tests of the Security Manager as the main window opens it: a password set from the open-time
- * warning, the hint in the password prompt, and the emergency reset-card wizard.
+ * warning, the hint in the password prompt, and the emergency reset-card wizard, whose keys reset a
+ * forgotten password from the password prompt.
  */
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,11 +15,12 @@ namespace eWallet.MainWindow.Tests
 {
     public partial class MainWindowTests
     {
-        /// <summary>Clicks a link label in its middle, through the mouse events a real click raises.</summary>
+        /// <summary>Clicks the middle of a link label's text, through the mouse events a real click raises.</summary>
         private static void ClickLink(Control form, string name)
         {
             LinkLabel link = Find<LinkLabel>(form, name);
-            MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, link.Width / 2, link.Height / 2, 0);
+            int textWidth = Math.Min(link.Width, TextRenderer.MeasureText(link.Text, link.Font).Width);
+            MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, textWidth / 2, link.Height / 2, 0);
             foreach (string handler in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
                 typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { args });
         }
@@ -66,10 +69,11 @@ namespace eWallet.MainWindow.Tests
         }
 
         [Fact]
-        public void ResetCardWizardLeadsFromWelcomeToFinishAndViewClosesTheSecurityManager()
+        public void ResetCardWizardLeadsToFinishAndItsKeysResetAForgottenPassword()
         {
             string path = StartOn("Reset");
-            string keys = null, location = null;
+            string[] keys = null;
+            string location = null;
             bool leftWizard = false, viewClosed = false;
             answers["SecurityManagerForm"] = form =>
             {
@@ -78,7 +82,7 @@ namespace eWallet.MainWindow.Tests
                 Enter(form, "safeLocationTextBox", "Desk");
                 foreach (string next in new[] { "safeLocationNext", "chooseCategoryNext", "createCardNext", "cardCreatedNext" })
                     Press(form, next);
-                keys = Find<Control>(form, "key1Label").Text;
+                keys = new[] { 1, 2, 3, 4 }.Select(key => Find<Control>(form, "key" + key + "Label").Text.Replace("Key" + key + ": ", "")).ToArray();
                 Press(form, "noPrinterNext");
                 location = Find<Control>(form, "showSafeLocationLabel").Text;
                 Press(form, "setupCompleteNext");
@@ -93,14 +97,41 @@ namespace eWallet.MainWindow.Tests
             Pump();
             Assert.True(viewClosed);
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is SecurityManagerForm && form.Visible);
-            Assert.StartsWith("Key1: ", keys);
             Assert.Equal("Desk", location);
             Assert.True(leftWizard);
+            window.Close();
+            // At the next open, "Forgot password" takes the keys and a new password; the prompt then opens the wallet with it.
+            bool offered = false;
+            answers["EnterPasswordForm"] = form => form.BeginInvoke(new MethodInvoker(() =>
+            {
+                offered = Find<Control>(form, "forgotPasswordLabel").Visible;
+                ClickLink(form, "forgotPasswordLabel");
+                Enter(form, "textBoxPassword", "new");
+                Press(form, "buttonOK");
+                if (Find<Control>(form, "errorLabel").Visible)
+                    Press(form, "buttonCancel");
+            }));
+            answers["PasswordResetForm"] = form =>
+            {
+                for (int key = 0; key < 4; key++)
+                    Enter(form, "textBoxKey" + (key + 1), keys[key]);
+                Enter(form, "textBoxPassword", "new");
+                Enter(form, "textBoxConfirm", "new");
+                Press(form, "buttonReset");
+                if (form.DialogResult != DialogResult.OK)
+                    form.Close();
+            };
+            Start(path);
+            Assert.True(offered);
+            Assert.Equal("Reset", Tree.Nodes[0].Text);
             AssertNoErrors();
             window.Close();
             Pump();
-            using (Wallet wallet = OpenWallet(path))
-                Assert.NotEqual(0L, wallet.Cards.FindEmergencyResetCard());
+            using (Wallet wallet = new Wallet())
+            {
+                wallet.Open(path, false);
+                Assert.True(wallet.ProvidePassword("new"));
+            }
         }
     }
 }

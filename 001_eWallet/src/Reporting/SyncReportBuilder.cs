@@ -458,7 +458,7 @@ namespace Reporting
 
             foreach (SyncDotNet.CloudServiceType csType in Enum.GetValues(typeof(SyncDotNet.CloudServiceType)))
             {
-                if (csType == CloudServiceType.None)
+                if (csType == CloudServiceType.None || csType == CloudServiceType.Dropbox)
                 {
                     continue;
                 }
@@ -507,7 +507,7 @@ namespace Reporting
 
             foreach (SyncDotNet.CloudServiceType csType in Enum.GetValues(typeof(SyncDotNet.CloudServiceType)))
             {
-                if (csType == CloudServiceType.None)
+                if (csType == CloudServiceType.None || csType == CloudServiceType.Dropbox)
                 {
                     continue;
                 }

@@ -1,65 +1,16 @@
 /*
- * FTP sync against a real FTP server on this machine: Debian's pyftpdlib, started on 127.0.0.1 with
- * a free port, one user and a temporary folder, and stopped when the tests end. Both directions of
- * a two-way sync, a password the server refuses, and the connection test of the set-up dialog.
+ * FTP sync against a real FTP server on this machine (FtpServer.cs), stopped when the tests end.
+ * Both directions of a two-way sync, a password the server refuses, and the connection test of the
+ * set-up dialog.
  */
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using SyncDotNet;
 using Xunit;
 
 namespace SyncDotNet.Tests
 {
-    public sealed class FtpServer : IDisposable
-    {
-        internal const string User = "walletuser";
-        internal const string Password = "ftp-secret";
-        private const string Script = "import sys, logging\n"
-            + "from pyftpdlib.authorizers import DummyAuthorizer\n"
-            + "from pyftpdlib.handlers import FTPHandler\n"
-            + "from pyftpdlib.servers import FTPServer\n"
-            + "logging.basicConfig(level=logging.ERROR)\n"
-            + "a = DummyAuthorizer()\n"
-            + "a.add_user(sys.argv[1], sys.argv[2], sys.argv[3], perm='elradfmw')\n"
-            + "FTPHandler.authorizer = a\n"
-            + "s = FTPServer(('127.0.0.1', 0), FTPHandler)\n"
-            + "print(s.socket.getsockname()[1], flush=True)\n"
-            + "s.serve_forever()\n";
-        private readonly Process process;
-
-        public FtpServer()
-        {
-            Folder = TestWallets.NewFolder();
-            string python = File.Exists("/usr/bin/python3") ? "/usr/bin/python3" : "python3";
-            var start = new ProcessStartInfo(python, string.Format("-c \"{0}\" {1} {2} \"{3}\"", Script.Replace("\"", "\\\""), User, Password, Folder))
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            process = Process.Start(start);
-            process.ErrorDataReceived += (s, e) => { };
-            process.BeginErrorReadLine();
-            string line = process.StandardOutput.ReadLine();
-            if (line == null)
-                throw new InvalidOperationException("The FTP server (python3-pyftpdlib) did not start.");
-            Port = int.Parse(line.Trim());
-        }
-
-        public string Folder { get; }
-        public int Port { get; }
-
-        public void Dispose()
-        {
-            if (!process.HasExited)
-                process.Kill();
-            process.WaitForExit(5000);
-            process.Dispose();
-        }
-    }
-
     public class FtpSyncTests : IClassFixture<FtpServer>
     {
         private readonly FtpServer server;

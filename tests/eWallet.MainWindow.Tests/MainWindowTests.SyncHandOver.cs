@@ -49,6 +49,24 @@ namespace eWallet.MainWindow.Tests
                 WalletTargetLinks.SetDirection(link, Direction.NotSyncing, null);
         }
 
+        /// <summary>Makes an account in the Dropbox stand-in, with the sign-in code code1; returns its folder.</summary>
+        private string NewDropboxAccount(string email)
+        {
+            string account = Path.Combine(folder, "dropbox", email);
+            Directory.CreateDirectory(Path.Combine(account, "codes"));
+            File.WriteAllText(Path.Combine(account, "codes", "code1"), "");
+            Environment.SetEnvironmentVariable("DROPBOX_STANDIN_ROOT", Path.GetDirectoryName(account));
+            return account;
+        }
+
+        /// <summary>The address Dropbox sends the browser back to once the user signs in on the sign-in form's page with code1.</summary>
+        private static string DropboxRedirect(Form form)
+        {
+            // The page the browser is sent to (Mono's WebBrowser has no engine to show it).
+            string page = (string)typeof(DropboxLoginForm).GetField("autorizeUrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return "ewalletwpcd://alnonex.com/authorize?code=code1&" + page.Split('?', '&').Single(pair => pair.StartsWith("state="));
+        }
+
         [Fact(Skip = "Passed on its branch but failed in a clean-clone CI run (the merged card was not in the tree); to be looked into")]
         public void SyncOnStartMergesBothWaysTheWalletTheStartOpens()
         {
@@ -112,10 +130,7 @@ namespace eWallet.MainWindow.Tests
         [Fact]
         public void DropboxAuthorizeAddressGivenToALaterStartLinksTheAccountInTheRunningOne()
         {
-            string account = Path.Combine(folder, "dropbox", "ann@example.com");
-            Directory.CreateDirectory(Path.Combine(account, "codes"));
-            File.WriteAllText(Path.Combine(account, "codes", "code1"), "");
-            Environment.SetEnvironmentVariable("DROPBOX_STANDIN_ROOT", Path.GetDirectoryName(account));
+            NewDropboxAccount("ann@example.com");
             string name = "eWallet.Tests." + Guid.NewGuid().ToString("N");
             string[] listed = null;
             try
@@ -132,11 +147,8 @@ namespace eWallet.MainWindow.Tests
                     Pump();
                     answers["DropboxLoginForm"] = form =>
                     {
-                        // The page the browser is sent to (Mono's WebBrowser has no engine to show it).
-                        string page = (string)typeof(DropboxLoginForm).GetField("autorizeUrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                        string state = page.Split('?', '&').Single(pair => pair.StartsWith("state="));
                         using (OneApplicationInstance later = new OneApplicationInstance(name))
-                            Assert.True(later.BringAlreadyRunningApplicationToForeground("ewalletwpcd://alnonex.com/authorize?code=code1&" + state));
+                            Assert.True(later.BringAlreadyRunningApplicationToForeground(DropboxRedirect(form)));
                         for (int i = 0; i < 100 && form.Visible; i++)
                         {
                             Thread.Sleep(50);

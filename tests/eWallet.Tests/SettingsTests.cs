@@ -70,8 +70,9 @@ namespace eWallet.Tests
         public void ADamagedSettingsFileIsMovedAsideByTheStartAndTheNextStartWorks()
         {
             Start(Save, "any");
+            // The settings file just saved; others are left by runs from other folders.
             string file = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.config", SearchOption.AllDirectories)
-                .Single(path => path.Contains("eWallet.exe_"));
+                .Where(path => path.Contains("eWallet.exe_")).OrderBy(File.GetLastWriteTimeUtc).Last();
             int movedAside = Directory.GetFiles(Path.GetDirectoryName(file), "bad.user.*.config").Length;
             File.WriteAllText(file, "damaged");
             using (Process program = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false }))

@@ -1,16 +1,49 @@
 /*
- * Tests of the automatic backup that the main window makes when its wallet closes. (The print
- * preview has no test: without a printer queue Mono's preview shows "No printers are installed."
- * and never asks the window to draw a page.)
+ * Tests of the print preview, whose page is read back by OCR (tesseract), and of the automatic backup
+ * that the main window makes when its wallet closes. The preview needs a printer queue: without one
+ * Mono's preview shows "No printers are installed." (.ci/run adds a queue that nothing is printed to.)
  */
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace eWallet.MainWindow.Tests
 {
     public partial class MainWindowTests
     {
+        [Fact]
+        public void PrintPreviewShowsTheCardsText()
+        {
+            StartOn("Print");
+            string image = Path.Combine(folder, "page.png");
+            answers["PrintPreviewDialog"] = form =>
+            {
+                // Enlarged as a user would, for a readable page.
+                PrintPreviewControl preview = AllControls(form).OfType<PrintPreviewControl>().Single();
+                preview.Zoom = 1.5;
+                form.Size = new Size(1400, 1800);
+                Pump();
+                using (Bitmap page = new Bitmap(preview.Width, preview.Height))
+                {
+                    preview.DrawToBitmap(page, new Rectangle(Point.Empty, page.Size));
+                    page.Save(image);
+                }
+                form.Close();
+            };
+            Click("appButtonPrintPreview");
+            AssertNoErrors();
+            using (Process ocr = Process.Start(new ProcessStartInfo("tesseract", "\"" + image + "\" stdout") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
+            {
+                string text = ocr.StandardOutput.ReadToEnd();
+                ocr.WaitForExit();
+                foreach (string shown in new[] { "Visa (Bank)", "4111", "Amex (Bank)", "3400" })
+                    Assert.Contains(shown, text);
+            }
+        }
+
         [Fact]
         public void ClosingTheWindowBacksTheWalletUpAndKeepsTheNewestFiveCopies()
         {

@@ -38,7 +38,8 @@ namespace eWallet.Tests
                 form => form.Close());
             object server = launcher.GetField("server", all).GetValue(null);
             object sessions = server.GetType().GetField("Sessions", all).GetValue(server);
-            long id = ((IDictionary)sessions.GetType().GetField("sessions", all).GetValue(sessions)).Keys.Cast<long>().Single();
+            IDictionary open = (IDictionary)sessions.GetType().GetField("sessions", all).GetValue(sessions);
+            long id = open.Keys.Cast<long>().Single();
             string root = "http://127.0.0.1:" + server.GetType().GetMethod("GetPort").Invoke(server, null) + "/";
 
             Assert.Contains("<html", Get(root + "autopass.html", out string pageType), StringComparison.OrdinalIgnoreCase);
@@ -46,7 +47,9 @@ namespace eWallet.Tests
             Get(root + "favicon.ico", out string iconType);
             Assert.StartsWith("image/png", iconType);
             Assert.Equal("https://bank.example/login\0Visa\0jane", Get(root + "getAutopassInfo/" + id.ToString("x"), out _));
-            // The info is handed out once.
+            // The info is handed out once: the server forgets the session just after answering.
+            for (int i = 0; i < 100 && open.Count > 0; i++)
+                System.Threading.Thread.Sleep(50);
             Assert.Contains("expired=1", Get(root + "getAutopassInfo/" + id.ToString("x"), out _));
         }
     }

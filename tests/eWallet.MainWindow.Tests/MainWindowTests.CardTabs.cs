@@ -15,9 +15,13 @@ namespace eWallet.MainWindow.Tests
 {
     public partial class MainWindowTests
     {
+        /// <summary>True when the ribbon strip shows the tab's header: the strip's item at the header's place is the header.</summary>
         private bool TabShown(string name)
         {
-            return Item<RibbonTabItem>(name).DisplayRectangle.Width > 0;
+            RibbonControl ribbon = Find<RibbonControl>(window, "ribbonControl");
+            Rectangle place = Item<RibbonTabItem>(name).DisplayRectangle;
+            ToolStripItem shown = ((ToolStrip)ribbon.RibbonStrip).GetItemAt(place.X + place.Width / 2, place.Y + place.Height / 2);
+            return place.Width > 0 && shown?.Tag == Item<RibbonTabItem>(name);
         }
 
         /// <summary>Answers the open- or save-file dialog with the given path.</summary>

@@ -216,7 +216,13 @@ namespace DevComponents.DotNetBar
 			{
 				view.Text = text;
 			}
-			view.Available = item.Visible && !(item is RibbonTabItem tab && !tab.Shown);
+			bool available = item.Visible && !(item is RibbonTabItem tab && !tab.Shown);
+			if (view.Available != available)
+			{
+				view.Available = available;
+				// Mono lays the strip out again only for an item it has laid out before
+				view.Owner?.PerformLayout();
+			}
 			view.Enabled = item.Enabled;
 			view.ToolTipText = item.Tooltip;
 			Image image = null;

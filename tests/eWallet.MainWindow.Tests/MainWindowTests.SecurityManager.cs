@@ -25,6 +25,15 @@ namespace eWallet.MainWindow.Tests
                 typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { args });
         }
 
+        /// <summary>True when no two shown controls of the password prompt overlap and words lead into the date of its last line.</summary>
+        private static bool PromptReadable(Form form)
+        {
+            Control[] shown = form.Controls.Cast<Control>().Where(control => control.Visible).ToArray();
+            string line = Find<Control>(form, "labelPasswordLastSet").Text;
+            return !shown.Any(control => shown.Any(other => other != control && other.Bounds.IntersectsWith(control.Bounds)))
+                && new[] { DateTime.Now, DateTime.Now.AddDays(-1) }.Any(day => line.IndexOf(day.ToLongDateString()) > 0);
+        }
+
         [Fact]
         public void PasswordSetFromTheOpenTimeWarningProtectsTheOpenWalletAndItsHintShowsAtReopen()
         {
@@ -54,16 +63,19 @@ namespace eWallet.MainWindow.Tests
             Assert.True(refused);
             Click("buttonHomeLockWallet");
             string hint = null;
+            bool readable = false;
             answers["EnterPasswordForm"] = form =>
             {
                 ClickLink(form, "toggleHintLabel");
                 hint = Find<Control>(form, "hintLabel").Visible ? Find<Control>(form, "hintLabel").Text : null;
+                readable = PromptReadable(form);
                 Enter(form, "textBoxPassword", "pw");
                 Press(form, "buttonOK");
             };
             window.Close();
             Start(path);
             Assert.Equal("my hint", hint);
+            Assert.True(readable);
             Assert.Equal("Bare", Tree.Nodes[0].Text);
             AssertNoErrors();
         }
@@ -101,10 +113,12 @@ namespace eWallet.MainWindow.Tests
             Assert.True(leftWizard);
             window.Close();
             // At the next open, "Forgot password" takes the keys and a new password; the prompt then opens the wallet with it.
-            bool offered = false;
+            bool offered = false, readable = false;
             answers["EnterPasswordForm"] = form => form.BeginInvoke(new MethodInvoker(() =>
             {
                 offered = Find<Control>(form, "forgotPasswordLabel").Visible;
+                ClickLink(form, "toggleHintLabel");
+                readable = PromptReadable(form);
                 ClickLink(form, "forgotPasswordLabel");
                 Enter(form, "textBoxPassword", "new");
                 Press(form, "buttonOK");
@@ -122,7 +136,7 @@ namespace eWallet.MainWindow.Tests
                     form.Close();
             };
             Start(path);
-            Assert.True(offered);
+            Assert.True(offered && readable);
             Assert.Equal("Reset", Tree.Nodes[0].Text);
             AssertNoErrors();
             window.Close();

@@ -18,10 +18,9 @@ namespace eWallet.MainWindow.Tests
         /// <summary>True when the ribbon strip shows the tab's header: the strip's item at the header's place is the header.</summary>
         private bool TabShown(string name)
         {
-            RibbonControl ribbon = Find<RibbonControl>(window, "ribbonControl");
-            Rectangle place = Item<RibbonTabItem>(name).DisplayRectangle;
-            ToolStripItem shown = ((ToolStrip)ribbon.RibbonStrip).GetItemAt(place.X + place.Width / 2, place.Y + place.Height / 2);
-            return place.Width > 0 && shown?.Tag == Item<RibbonTabItem>(name);
+            RibbonTabItem tab = Item<RibbonTabItem>(name);
+            Rectangle place = tab.DisplayRectangle;
+            return place.Width > 0 && ((ToolStrip)tab.ContainerControl).GetItemAt(place.X + place.Width / 2, place.Y + place.Height / 2)?.Tag == tab;
         }
 
         /// <summary>Answers the open- or save-file dialog with the given path.</summary>

@@ -334,7 +334,7 @@ namespace App.Licensing
 		{
 			// Invoke moves the report onto the main window's UI thread and blocks the faulting
 			// thread until the dialog is done.
-			if (MainWindow.InvokeRequired)
+			if (MainWindow != null && MainWindow.InvokeRequired)
 			{
 				MainWindow.Invoke(new ExceptionReportHandler(ReportException), new object[] { e });
 			}

@@ -105,7 +105,7 @@ namespace App.Views
         {
             if (OnSetCardPanelTitle != null)
             {
-                Card Card = new Card(aWallet, aCardId);
+                using (Card Card = new Card(aWallet, aCardId))
 
                 if (Card != null)
                 {
@@ -134,6 +134,7 @@ namespace App.Views
             this.notesTextBox.WordWrap = true;          
 
             string cardNoteValue = Card.GetFieldValue(NoteFieldId);
+            Card.Dispose();
             this.notesTextBox.Text = string.IsNullOrWhiteSpace(cardNoteValue) ? string.Empty : cardNoteValue;
             this.notesTextBox.Leave += new System.EventHandler(notesTextbox_Leave);
             this.notesTextBox.LostFocus += new System.EventHandler(notesTextbox_LostFocus);

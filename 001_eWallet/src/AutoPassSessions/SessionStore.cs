@@ -42,34 +42,43 @@ namespace AutoPassSessions
 
 		internal long AddSession(string url, string title, string source)
 		{
-			RemoveExpired();
-			SessionEntry entry = new SessionEntry();
-			entry.Url = url;
-			entry.Title = title;
-			entry.Source = source;
-			entry.CreatedAt = DateTime.Now;
-			long num = Ruid.Next();
-			this.sessions[num] = entry;
-			return num;
+			lock (this.sessions)
+			{
+				RemoveExpired();
+				SessionEntry entry = new SessionEntry();
+				entry.Url = url;
+				entry.Title = title;
+				entry.Source = source;
+				entry.CreatedAt = DateTime.Now;
+				long num = Ruid.Next();
+				this.sessions[num] = entry;
+				return num;
+			}
 		}
 
 		internal void RemoveSession(long id)
 		{
-			if (sessions.ContainsKey(id))
+			lock (this.sessions)
 			{
-				sessions.Remove(id);
+				if (sessions.ContainsKey(id))
+				{
+					sessions.Remove(id);
+				}
 			}
 		}
 
 		internal SessionEntry FindSession(long id)
 		{
-			this.RemoveExpired();
-			SessionEntry result = null;
-			if (this.sessions.ContainsKey(id))
+			lock (this.sessions)
 			{
-				result = this.sessions[id];
+				this.RemoveExpired();
+				SessionEntry result = null;
+				if (this.sessions.ContainsKey(id))
+				{
+					result = this.sessions[id];
+				}
+				return result;
 			}
-			return result;
 		}
 	}
 }

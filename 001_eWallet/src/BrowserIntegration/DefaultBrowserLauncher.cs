@@ -171,7 +171,13 @@ namespace BrowserIntegration
 					// the user's key is missing or has no default value.
 					userBrowserKey = Registry.CurrentUser.OpenSubKey( @"Software\Clients\StartMenuInternet", false );
 					if( userBrowserKey == null || userBrowserKey.GetValue( null ) == null )
+					{
+						if( userBrowserKey != null )
+							userBrowserKey.Close();
 						userBrowserKey = Registry.LocalMachine.OpenSubKey( @"Software\Clients\StartMenuInternet", false );
+					}
+					if( userBrowserKey == null || userBrowserKey.GetValue( null ) == null )
+						return "other";
 
 					// Executable names are mapped to the same IDs the COM path returns, so the
 					// caller needs only one comparison. Anything unrecognised becomes "other",

@@ -23,7 +23,7 @@ namespace CardGridView
 
         protected override void OnCellClick(DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == LABEL_COLUMN)	// Clicked on a label.
+            if (e.ColumnIndex == LABEL_COLUMN && e.RowIndex >= 0)	// Clicked on a label.
             {
                 CurrentCell = Rows[e.RowIndex].Cells[DETAILS_COLUMN];
                 return;
@@ -138,7 +138,7 @@ namespace CardGridView
                 {
                     n = 0;
                 }
-                else if (Rows[n].ReadOnly)
+                else if (Rows[n].ReadOnly && n != c)
                 {
                     n++;
                 }
@@ -167,7 +167,7 @@ namespace CardGridView
                 {
                     n = Rows.Count - 1;
                 }
-                else if (Rows[n].ReadOnly)
+                else if (Rows[n].ReadOnly && n != c)
                 {
                     n--;
                 }

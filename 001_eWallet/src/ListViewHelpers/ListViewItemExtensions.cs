@@ -12,7 +12,7 @@ namespace ListViewHelpers {
         selectIndex++;
         if(selectIndex >= listView.Items.Count)
           selectIndex -= 2;
-        if(selectIndex > 0) {
+        if(selectIndex >= 0) {
           listView.SelectedIndices.Remove(0);
           listView.SelectedIndices.Add(selectIndex);
         }

@@ -7,8 +7,14 @@ namespace Persistence
         public static void SaveSettingsSafely(this eWallet.Properties.Settings set)
         {
             MySave.WaitOne();
-            set.Save();
-            MySave.ReleaseMutex();
+            try
+            {
+                set.Save();
+            }
+            finally
+            {
+                MySave.ReleaseMutex();
+            }
         }
 
         public static void UpdateCardSafely(this DBWalletDotNet.Card c, DBWalletDotNet.Wallet wallet)

@@ -18,11 +18,17 @@ namespace Persistence
 
 		public static void SaveSettings(this eWallet.Properties.Settings settings)
 		{
-			// If Save throws, the mutex is not released and later saves in this process wait on a
+			// The mutex is released even if Save throws, so later saves do not wait on a
 			// held lock.
 			syncMutex.WaitOne();
-			settings.Save();
-			syncMutex.ReleaseMutex();
+			try
+			{
+				settings.Save();
+			}
+			finally
+			{
+				syncMutex.ReleaseMutex();
+			}
 		}
 
         /// <summary>

@@ -555,7 +555,7 @@ namespace Reporting
             }
             else if (result != CloudCacheResult.Success)
             {
-                MessageBoxEx.Show(eWallet.Properties.Resources.CannotAccessCloudErrorMessage, eWallet.Properties.Resources.CannotAccessDropboxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBoxEx.Show(eWallet.Properties.Resources.CannotAccessCloudErrorMessage, eWallet.Properties.Resources.CannotAccessCloudCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
 
             if (wallets != null)

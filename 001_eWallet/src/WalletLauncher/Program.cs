@@ -186,7 +186,7 @@ namespace WalletLauncher
 		{
 			// UnhandledException can be raised on a worker thread. Invoke runs ReportException on
 			// the form's thread and blocks the caller until the dialog closes.
-			if( MainWindow.InvokeRequired )
+			if( MainWindow != null && MainWindow.InvokeRequired )
 			{
 				MainWindow.Invoke( new ExceptionReportHandler( ReportException ), e );
 			}

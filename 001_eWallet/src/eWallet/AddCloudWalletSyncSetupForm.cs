@@ -42,6 +42,11 @@ namespace eWallet
         {
             get
             {
+                if (recentWalletExists)
+                {
+                    return ( Path.GetDirectoryName(recentWalletLocation) );
+                }
+
                 return ( walletLocationLabel.Text );
             }
         }
@@ -97,7 +102,8 @@ namespace eWallet
 
         private void browseButton_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog openFolderDlg = new FolderBrowserDialog();
+            using (FolderBrowserDialog openFolderDlg = new FolderBrowserDialog())
+            {
             openFolderDlg.Description = Properties.Resources.OpenFileDialogDescription;
             openFolderDlg.RootFolder = Environment.SpecialFolder.MyComputer;
 
@@ -106,6 +112,7 @@ namespace eWallet
             if (openFolderDlg.ShowDialog() == DialogResult.OK)
             {
                 walletLocationLabel.Text = openFolderDlg.SelectedPath;
+            }
             }
         }
         
@@ -155,6 +162,7 @@ namespace eWallet
         
         private void noButton_Click(object sender, EventArgs e)
         {
+            recentWalletExists = false;
             SetAppropriateSyncWalletPanelFormat(false);
         }
                 

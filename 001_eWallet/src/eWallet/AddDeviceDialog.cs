@@ -20,6 +20,7 @@ namespace eWallet
         private DeviceType _deviceType;
         private CalterioMessageDialog _dlgWait;
         private EnterAppleIPAddressDialog _dlgEnterIP;
+        private System.Drawing.Font _boldFont;
 
         protected override void Dispose(bool disposing)
         {
@@ -27,6 +28,8 @@ namespace eWallet
             {
                 components.Dispose();
             }
+            if (disposing && _boldFont != null)
+                _boldFont.Dispose();
             base.Dispose(disposing);
         }
         /// <summary>
@@ -287,7 +290,7 @@ namespace eWallet
 
                         // change to bold if connected
                         if (wDevice.IsConnected)
-                            item.Font = new System.Drawing.Font(listViewDevices.Font.FontFamily, listViewDevices.Font.Size, System.Drawing.FontStyle.Bold);
+                            item.Font = _boldFont ?? (_boldFont = new System.Drawing.Font(listViewDevices.Font.FontFamily, listViewDevices.Font.Size, System.Drawing.FontStyle.Bold));
                     }
 
                     break;

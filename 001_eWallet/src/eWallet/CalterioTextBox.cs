@@ -29,7 +29,7 @@ namespace eWallet
             int end = start;
             for (; start >= 0 && !IsDelimiter(Text[start]); start--) ;
             SelectionStart = start + 1;
-            start = end;
+            start = end + 1;
             for (; start < Text.Length && !IsDelimiter(Text[start]); start++) ;
             SelectionLength = start - SelectionStart;
         }

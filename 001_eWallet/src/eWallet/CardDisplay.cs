@@ -565,7 +565,7 @@ namespace eWallet
 							{
 								try
 								{
-									image = Image.FromStream(memStream);
+									image = Image.FromStream(new MemoryStream(data));
 								}
 								catch (ArgumentException)
 								{

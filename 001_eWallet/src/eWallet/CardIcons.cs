@@ -207,6 +207,7 @@ namespace eWallet
                     if (ico != null)
                     {
                         SmallCardIconImageList.Images.Add(fileName, ico);
+                        ico.Dispose();
                     }
                     else
                     {
@@ -228,10 +229,12 @@ namespace eWallet
                         ico = new Icon(filePath, 32, 32);
                     }
                     catch (ArgumentException) { }
+                    catch (Win32Exception) { }
 
                     if (ico != null)
                     {
                         LargeCardIconImageList.Images.Add(fileName, ico);
+                        ico.Dispose();
                     }
                     else
                     {
@@ -379,15 +382,16 @@ namespace eWallet
 
             // if the native renderer returns nothing, draw the string with GDI+
             Bitmap window = new Bitmap(textSize, textSize);
-            Font font = new Font("Segoe UI Emoji", textSize - 4, GraphicsUnit.Pixel);
-            Graphics graphic = Graphics.FromImage(window);
-            RectangleF iconRect = new RectangleF(0, 0, (float)textSize, (float)textSize);
-            graphic.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-            StringFormat strFormat = new StringFormat();
-            strFormat.Alignment = StringAlignment.Center;
-            strFormat.LineAlignment = StringAlignment.Center;
-            graphic.DrawString(emojiString, font, Brushes.Black, iconRect, strFormat);
-            graphic.Dispose();
+            using (Font font = new Font("Segoe UI Emoji", textSize - 4, GraphicsUnit.Pixel))
+            using (Graphics graphic = Graphics.FromImage(window))
+            using (StringFormat strFormat = new StringFormat())
+            {
+                RectangleF iconRect = new RectangleF(0, 0, (float)textSize, (float)textSize);
+                graphic.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                strFormat.Alignment = StringAlignment.Center;
+                strFormat.LineAlignment = StringAlignment.Center;
+                graphic.DrawString(emojiString, font, Brushes.Black, iconRect, strFormat);
+            }
             return window;
         }
         #endregion Emoji Support

@@ -629,6 +629,12 @@ namespace eWallet
 							font, 
 							textColor, rect, sf);
 
+						if (font != fonts[fieldDisplayData.FontNumber])
+						{
+							font.Dispose();
+							textColor.Dispose();
+						}
+
 						// Area actually covered by the value
 						RectangleF rectValue = new RectangleF(rect.X, rect.Y, sizeText.Width, rect.Height);
 						if (sf.Alignment == StringAlignment.Center && sizeText.Width < rect.Width)
@@ -851,6 +857,8 @@ namespace eWallet
 								btn.DrawToBitmap(temporaryStorageForButtonImage,
 									new Rectangle(0, 0, btn.Width, btn.Height));
 								g.DrawImage(temporaryStorageForButtonImage, rect.X, rect.Y);
+								temporaryStorageForButtonImage.Dispose();
+								btn.Dispose();
 							}
 							else
 							{
@@ -1003,7 +1011,7 @@ namespace eWallet
 				// Width of n-1 columns is calculated on basic value
 				int avgColumnWidth = MaximumWidthOfRow / row.GetFields().Count;
 
-				for (int i = 0; i < row.GetFields().Count; i++)
+				for (int i = 0; i < row.GetFields().Count && i < MaximumNumberOfColumnsPerRow; i++)
 				{
 					columnWidths[i] = avgColumnWidth;
 				}
@@ -1081,7 +1089,7 @@ namespace eWallet
 						AreImageFieldsToBeShown())
 					{
 						int previousIndex = i - 1;
-						if ((previousIndex >= 0) && (i <= MaximumNumberOfColumnsPerRow))
+						if ((previousIndex >= 0) && (i < MaximumNumberOfColumnsPerRow))
 						{
 							int availableWidth = MaximumWidthOfRow - actualWidthOfColumns[i];
 							if (actualWidthOfColumns[previousIndex] > availableWidth)
@@ -1103,7 +1111,7 @@ namespace eWallet
 				if (hasLongerColumns)
 				{
 					int MarginBetweenColumns = (MaximumWidthOfRow - totalActualWidthOfColumns) / row.GetFields().Count;
-					for (int i = 0; i < row.GetFields().Count; i++)
+					for (int i = 0; i < row.GetFields().Count && i < MaximumNumberOfColumnsPerRow; i++)
 					{
 						columnWidths[i] = actualWidthOfColumns[i] + MarginBetweenColumns;
 					}

@@ -428,7 +428,7 @@ namespace eWallet
 
 			_cardFaceToolTip.Dispose();
 			_cardFaceToolTip = null;
-			superTooltipStandardViewDisplay.Enabled = true;
+			superTooltipStandardViewDisplay.Enabled = (!this.isTemplateWallet() && !Settings.Default.DisableTooltips);
 		}
 
 		/// <summary>
@@ -488,7 +488,10 @@ namespace eWallet
 					System.Drawing.Bitmap bmp = CreateAppearance(cardFaceItem.FieldId);
 					if (bmp != null)
 					{
+						Image oldImage = cardPictureBox.Image;
 						cardPictureBox.Image = bmp;
+						if (oldImage != null)
+							oldImage.Dispose();
 					}
 					bool hidden = !cardFaceItem.Hidden;
 					if (!Wallet.Cards.IsHiddenFieldsStateRemembered.HasValue)
@@ -675,6 +678,7 @@ namespace eWallet
 
 				g.SetClip(path);
 				DrawPictureIn(g);
+				path.Dispose();
 			}
 			else
 			{
@@ -703,6 +707,7 @@ namespace eWallet
 			bmp = DyeWithColor(bmp, cornerRounded);
 
 			_layoutManager.Layout(g, cardId);
+			g.Dispose();
 
 			return bmp;
 		}
@@ -743,9 +748,11 @@ namespace eWallet
 					// Clip bounds to RoundedRectangle shape for smoothness
 					if (rounded)
 					{
-						GraphicsPath path =
-							RoundedRectangle.Create(maxBitmapWidth, maxBitmapHeight);
-						g.SetClip(path);
+						using (GraphicsPath path =
+							RoundedRectangle.Create(maxBitmapWidth, maxBitmapHeight))
+						{
+							g.SetClip(path);
+						}
 					}
 
 					// Light area

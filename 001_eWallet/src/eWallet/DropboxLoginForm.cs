@@ -9,7 +9,7 @@ namespace eWallet
     {
         private String autorizeUrl;
         private String redirectUrl;
-        private DropboxLoginResult loginResult;
+        private DropboxLoginResult loginResult = DropboxLoginResult.Cancel;
         private String redirectUrlPattern;
 		
         public DropboxLoginForm(String e, String p)
@@ -21,7 +21,7 @@ namespace eWallet
             redirectUrlPattern = p;
         }
         /// <summary>
-        /// Stays Success (zero) if the window is closed before any redirect, since nothing else
+        /// Stays Cancel if the window is closed before any redirect, since nothing else
         /// assigns it.
         /// </summary>
         public DropboxLoginResult LoginResult => loginResult;

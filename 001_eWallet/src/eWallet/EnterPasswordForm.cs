@@ -227,8 +227,10 @@ namespace eWallet
 			errorLabel.Visible = false;
 			textBoxPassword.Clear();
 
-			var resetForm = new PasswordResetForm(_walletToCheckAgainst);
-			resetForm.ShowDialog();
+			using (var resetForm = new PasswordResetForm(_walletToCheckAgainst))
+			{
+				resetForm.ShowDialog();
+			}
 		}
 	}	
 }

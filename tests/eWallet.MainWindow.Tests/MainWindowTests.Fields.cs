@@ -49,6 +49,39 @@ namespace eWallet.MainWindow.Tests
         }
 
         [Fact]
+        public void EditingAnEmptyDateAfterAnotherDateLeavesItEmpty()
+        {
+            string path = MakeWallet("Dates");
+            using (Wallet wallet = OpenWallet(path))
+            using (Card card = new Card { Kind = CardKind.Cellphone, Name = "Phone", CategoryId = wallet.Categories.IdFromName("Bank") })
+            {
+                wallet.Cards.Add(card);
+                card.SetFieldValue(32795, Card.FieldValueFromDate(new System.DateTime(2020, 5, 1)));
+                wallet.Cards.Update(card);
+                wallet.Commit();
+            }
+            AnswerPassword("pw");
+            Start(path);
+            Select("Phone");
+            Click("buttonHomeEditCard");
+            DataGridView grid = AllControls(window).OfType<CalterioDataView>().Single();
+            foreach (string label in new[] { "Activation Date:", "Expiration Date:" })
+            {
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == label).Cells[1];
+                grid.BeginEdit(false);
+                Pump();
+                grid.EndEdit();
+                Pump();
+            }
+            Click("buttonDoneEditing");
+            AssertNoErrors();
+            window.Close();
+            using (Wallet wallet = OpenWallet(path))
+            using (Card card = BankCard(wallet, "Phone"))
+                Assert.Equal("", card.GetFieldValue(32796));
+        }
+
+        [Fact]
         public void HiddenFieldsAreShownOrHiddenForEachCard()
         {
             string path = StartOn("Hidden");

@@ -542,6 +542,8 @@ namespace eWallet
             {
                 AddFieldToGrid(FavoriteFieldId, editFieldDataView, false, false, false);
             }
+
+            card.Dispose();
         }
 
         private void myFieldsView_BeginCellEdit(object sender, DataGridViewCellCancelEventArgs e)
@@ -576,6 +578,8 @@ namespace eWallet
                         DateTime dt = Card.DateFromFieldValue(dateValue);
                         datePicker.Value = dt;
                     }
+                    else
+                        datePicker.Value = datePicker.MinDate;
 
                     datePicker.Visible = true;
                 }
@@ -601,6 +605,8 @@ namespace eWallet
                     datePicker.Visible = false;
                     combobox.Visible = false;
                 }
+
+                card.Dispose();
             }
         }
 
@@ -655,6 +661,7 @@ namespace eWallet
             if (String.Equals(origFieldValue, newFieldValue, StringComparison.CurrentCulture))
             {
                 // No value change occurred
+                card.Dispose();
                 return;
             }
 
@@ -670,6 +677,8 @@ namespace eWallet
                              eWallet.Properties.Resources.conFieldValueTooLongTitle,
                              MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+
+            card.Dispose();
         }
 
         private void myFieldsView_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)

@@ -278,7 +278,7 @@ namespace eWallet
             {
                 numbersCheckbox.Enabled = true;
                 punctuationCheckbox.Enabled = true;
-                punctuationTextbox.Enabled = true;
+                punctuationTextbox.Enabled = punctuationCheckbox.Checked;
             }
         }
 
@@ -524,6 +524,19 @@ namespace eWallet
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                if (_generatedPasswordFont != null)
+                {
+                    _generatedPasswordFont.Dispose();
+                    _generatedPasswordFont = null;
+                }
+                if (_memoryAidExclusionsFonts != null)
+                {
+                    _memoryAidExclusionsFonts.Dispose();
+                    _memoryAidExclusionsFonts = null;
+                }
+            }
         }
 
         private void InitializeComponent()

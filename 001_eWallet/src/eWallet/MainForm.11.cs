@@ -60,7 +60,7 @@ namespace eWallet
             string exePath;
 
             // Request rounded window corners.
-            if (Environment.OSVersion.Version.Major == 10 && Environment.OSVersion.Version.Build == 22000)
+            if (Environment.OSVersion.Version.Major == 10 && Environment.OSVersion.Version.Build >= 22000)
             {
                 DWMWINDOWATTRIBUTE attribute = DWMWINDOWATTRIBUTE.DWMWA_WINDOW_CORNER_PREFERENCE;
                 DWM_WINDOW_CORNER_PREFERENCE preference = DWM_WINDOW_CORNER_PREFERENCE.DWMWCP_ROUND;
@@ -623,7 +623,7 @@ namespace eWallet
                 
                 if (!action)
                 {
-                    foreach (Form window in Application.OpenForms)
+                    foreach (Form window in Application.OpenForms.Cast<Form>().ToArray())
                     {
                         if (!(window is MainForm) &&
                             !(window is Balloon) &&
@@ -857,8 +857,10 @@ namespace eWallet
             }
 
             // Open the log file!
-            SyncLogForm sync = new SyncLogForm(SyncDotNet.Main.LogPath);
-            sync.ShowDialog();
+            using (SyncLogForm sync = new SyncLogForm(SyncDotNet.Main.LogPath))
+            {
+                sync.ShowDialog();
+            }
             return;
         }
 

@@ -76,8 +76,10 @@ namespace eWallet
             {
                 if(wallet.Cards.FindEmergencyResetCard() == 0)
                 {
-                    SecurityManagerForm frm = new SecurityManagerForm(wallet, SecurityManagerMode.ManageResetOnly, HandleResetCardAction);
-                    frm.ShowDialog();
+                    using(SecurityManagerForm frm = new SecurityManagerForm(wallet, SecurityManagerMode.ManageResetOnly, HandleResetCardAction))
+                    {
+                        frm.ShowDialog();
+                    }
                     UpdateEmergencyResetStatus();
                 }
             }
@@ -215,13 +217,17 @@ namespace eWallet
 
             WelcomeWizardForm wiz = new WelcomeWizardForm();
             if(wiz.ShowDialog() == DialogResult.Cancel)
+            {
+                wiz.Dispose();
                 return;
+            }
 
             String password = wiz.Password, hint = wiz.Hint;
             string walletPath = wiz.WalletPath;
             addFirstCardPending = wiz.AddFirstCard;
             isBackupRunning = wiz.UseCloudWallet;
             isUpdateAvailable = wiz.UseLocalWallet;
+            wiz.Dispose();
 
             // Only create the wallet here when neither choice was made in the wizard
             if(isBackupRunning == false && isUpdateAvailable == false)

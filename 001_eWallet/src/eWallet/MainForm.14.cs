@@ -324,8 +324,10 @@ namespace eWallet
 
 		private void OnCloudInfoLinkClicked(object sender, MarkupLinkClickEventArgs e)
 		{
-			CloudWalletInfoForm infoForm = new CloudWalletInfoForm();
-			infoForm.ShowDialog();
+			using (CloudWalletInfoForm infoForm = new CloudWalletInfoForm())
+			{
+				infoForm.ShowDialog();
+			}
 		}
 
 		private void OnWalletGridRowDoubleClick(object sender, GridRowDoubleClickEventArgs e)
@@ -631,6 +633,7 @@ namespace eWallet
 							{
 								cardNode.ImageIndex = this.GetIconIndex(cardId, true);
 							}
+							card.Dispose();
 							childNode.Nodes.Add(cardNode);
 						}
 					}

@@ -604,10 +604,11 @@ namespace eWallet
 
 			printPageNumber = 0;
 
-			PrintDocument document = new PrintDocument();
+			using (PrintDocument document = new PrintDocument())
+			using (PrintDialog printDialog = new PrintDialog())
+			{
 			document.PrintPage += new PrintPageEventHandler(PrintCardsPage);
 
-			PrintDialog printDialog = new PrintDialog();
 			printDialog.AllowCurrentPage = false;
 			printDialog.AllowPrintToFile = false;
 			printDialog.AllowSelection = allowSelection;
@@ -694,6 +695,7 @@ namespace eWallet
 				MessageBoxEx.Show(eWallet.Properties.Resources.PrintFailed,
 					eWallet.Properties.Resources.PrintFailedCaption,
 					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
 			}
 		}// PrintSelection
 

@@ -38,7 +38,7 @@ namespace eWallet
                 e.HasMorePages = false;
                 return;
             }
-            var bottomMargin = (e.MarginBounds.Bottom - e.MarginBounds.Top);
+            var bottomMargin = (float)e.MarginBounds.Bottom;
             var textWidth = e.MarginBounds.Right - e.MarginBounds.Left;
             var yValue = (float)e.MarginBounds.Top;
             var lineHeight = 0f;
@@ -46,7 +46,8 @@ namespace eWallet
             var columnWidth = (textWidth - 5f)/4f;
             var xValue2 = xValue1 + columnWidth + 5f;
             var column2Width = textWidth - columnWidth - 5f;
-            var stringFormat = new StringFormat();
+            using (var stringFormat = new StringFormat())
+            {
             stringFormat.FormatFlags |= StringFormatFlags.LineLimit;
             stringFormat.Trimming = StringTrimming.None;
             var valueException = false;
@@ -81,7 +82,7 @@ namespace eWallet
                         var imageWidth = 0f;
                         if (card.IsEmergencyResetCard)
                         {
-                            var image = LoadEmbeddedCardImage( card );
+                            using ( var image = LoadEmbeddedCardImage( card ) )
                             if ( image != null )
                             {
                                 if ( yValue + 75 > bottomMargin )
@@ -210,6 +211,7 @@ namespace eWallet
                     isLocked = false;
                 }
             }
+            }
             e.HasMorePages = false;
         }
 
@@ -281,7 +283,8 @@ namespace eWallet
             }
             var edit = editFields.IsCurrentCellInEditMode;
             editFields.EndCurrentCellEdit();
-            var card = new Card(wallet, lastSyncTicks);
+            using (var card = new Card(wallet, lastSyncTicks))
+            {
             var fieldKind = card.GetFieldKind(badFieldId.Value);
             using (var passwordDialog = new GeneratePasswordForm(fieldKind == FieldKind.Pin))
             {
@@ -335,6 +338,7 @@ namespace eWallet
                         editFields.UpdateFieldValue(32868, noteValue);
                     }
                 }
+            }
             }
             if (edit && (currentDisplayMode == ViewMode.DesignFields))
             {
@@ -519,13 +523,15 @@ namespace eWallet
             }
             var card = new Card( wallet, lastSyncTicks );
             var oldKind = card.GetFieldKind( fieldId.Value );
+            card.Dispose();
             if ( newKind == oldKind )
             {   // no change
                 return;
             }
             var edit = editFields.IsCurrentCellInEditMode;
             editFields.EndCurrentCellEdit();
-            card = new Card( wallet, lastSyncTicks );
+            using ( card = new Card( wallet, lastSyncTicks ) )
+            {
             if(! ConfirmFieldKindChange( fieldId.Value, newKind ))
             {
                 UpdateFieldTypeChecks( oldKind );
@@ -556,6 +562,7 @@ namespace eWallet
             if ( edit )
             {
                 editFields.BeginCurrentCellEdit();
+            }
             }
         }
 

@@ -295,9 +295,11 @@ namespace eWallet
                 superimpose = new Bitmap(32, 32);
             }
 
-            Graphics imageGraphics = Graphics.FromImage(superimpose);
-            imageGraphics.DrawImage(cardIconImage, 0, 0);
-            imageGraphics.DrawImage(imageShortcutOverlay, 0, 0);
+            using (Graphics imageGraphics = Graphics.FromImage(superimpose))
+            {
+                imageGraphics.DrawImage(cardIconImage, 0, 0);
+                imageGraphics.DrawImage(imageShortcutOverlay, 0, 0);
+            }
             return superimpose;
         }
 

@@ -180,18 +180,21 @@ namespace eWallet
         {
             selectedItem = GetSelectedItemInfo();
 
-            if( !selectedItem.IsCard ) return;
+            if( selectedItem == null || !selectedItem.IsCard ) return;
 
             IsUpdatingName = true;
 
-            Card obj = new Card( wallet, selectedItem.Id );
-
-            nameTextBox.Text = obj.Name;
+            bool isShortcut;
+            using( Card obj = new Card( wallet, selectedItem.Id ) )
+            {
+                nameTextBox.Text = obj.Name;
+                isShortcut = obj.IsShortcut;
+            }
             IsUpdatingName = false;
 
-            UpdateCardControlsEnabled( obj.IsShortcut );
+            UpdateCardControlsEnabled( isShortcut );
 
-            if( obj.IsShortcut ) return;
+            if( isShortcut ) return;
 
             cardIconItem.Image = GetCardIconImage( selectedItem.Id, true, false );
 
@@ -210,6 +213,7 @@ namespace eWallet
             }
             else
             {
+                cardInfoBar.Enabled = true;
                 nameTextBox.Enabled = true;
                 cardIconItem.Enabled = !isShortcut;
                 cardIconBar.Enabled = !isShortcut;
@@ -227,7 +231,7 @@ namespace eWallet
         {
             int iconId = (int)( (ICommandSource)sender ).CommandParameter;
 
-            if( iconId < 0 || iconId > CardIcons.LargeCardIconImageList.Images.Count ) return;
+            if( iconId < 0 || iconId >= CardIcons.LargeCardIconImageList.Images.Count ) return;
 
             cardIconItem.Image = CardIcons.LargeCardIconImageList.Images[iconId];
 

@@ -390,6 +390,12 @@ namespace eWallet.MainWindow.Tests
             Assert.Empty(Tree.Nodes);
             Assert.False(new[] { "CardsTab", "CategoriesTab", "DesignTab", "ReportsTab", "AdvancedTab" }.Any(TabShown));
             window.Close();
+            // A wallet whose folder is gone too is reported the same way.
+            messages.Clear();
+            Start(Path.Combine(folder, "Moved", "Gone.wlt"));
+            Assert.Contains("Gone.wlt", messages.Single());
+            Assert.Empty(Tree.Nodes);
+            window.Close();
             string path = MakeWallet("Cancelled");
             answers["EnterPasswordForm"] = form => Press(form, "buttonCancel");
             Start(path);

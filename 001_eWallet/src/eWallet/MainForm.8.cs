@@ -211,7 +211,14 @@ namespace eWallet
                     }
                 }
 
-                File.Copy(walletFilePath, dialog.FileName, true);
+                try
+                {
+                    File.Copy(walletFilePath, dialog.FileName, true);
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    MessageBoxEx.Show(ex.Message, Resources.BackupWalletTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
@@ -356,7 +363,12 @@ namespace eWallet
                 Graphics gobj = Graphics.FromImage(bitmap);
                 gobj.DrawImage(icon, 5, 0);
                 gobj.Dispose();
+                Image oldImage = expandablePanel.TitleStyle.BackgroundImage;
                 expandablePanel.TitleStyle.BackgroundImage = bitmap;
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
             }
 
             return true;
@@ -764,6 +776,10 @@ namespace eWallet
                 {
                     MessageBoxEx.Show(string.Format(Resources.CannotOpenWallet, ex.Message), Resources.CannotOpenWalletCaption);
                     return false;
+                }
+                catch (DirectoryNotFoundException)
+                {
+                    // The existence check below reports the missing wallet.
                 }
 
                 if (File.Exists(filePath) && Path.GetExtension(filePath) == ".cwlt")

@@ -42,8 +42,10 @@ namespace eWallet
                     return true;
                 if (owf.ShowCloudWalletInfo)
                 {
-                    CloudWalletInfoForm cwif = new CloudWalletInfoForm();
-                    cwif.ShowDialog();
+                    using (CloudWalletInfoForm cwif = new CloudWalletInfoForm())
+                    {
+                        cwif.ShowDialog();
+                    }
                     return false;
                 }
                 if (string.IsNullOrEmpty(owf.WalletFileToOpen))
@@ -285,9 +287,11 @@ namespace eWallet
                         }
                         if (npwd.SetPassword)
                         {
-                            SecurityManagerForm sm = new SecurityManagerForm(wallet, SecurityManagerMode.SetPasswordOnly,
-                                null);
-                            sm.ShowDialog();
+                            using (SecurityManagerForm sm = new SecurityManagerForm(wallet, SecurityManagerMode.SetPasswordOnly,
+                                null))
+                            {
+                                sm.ShowDialog();
+                            }
                         }
                     }
                 }
@@ -483,11 +487,13 @@ namespace eWallet
                 OpenWallet(nww.WalletPath, false, false);
                 if (nww.SetupSync)
                 {
-                    SyncManagerForm smf = new SyncManagerForm(nww.WalletPath);
-                    smf.ShowDialog();
+                    using (SyncManagerForm smf = new SyncManagerForm(nww.WalletPath))
+                    {
+                        smf.ShowDialog();
 
-                    if (smf.SyncNow)
-                        StartSync(SyncStartMethod.Other);
+                        if (smf.SyncNow)
+                            StartSync(SyncStartMethod.Other);
+                    }
                 }
             }
         }

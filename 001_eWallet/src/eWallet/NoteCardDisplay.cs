@@ -48,6 +48,7 @@ namespace eWallet
             textBox.ForeColor = card.TextColor.HasValue ? card.TextColor.Value : Color.Black;
 
             string value = card.GetFieldValue(32790);
+            card.Dispose();
             textBox.Initializing = true;
             if (String.IsNullOrEmpty(value))
                 textBox.Text = "";

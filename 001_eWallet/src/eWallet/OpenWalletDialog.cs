@@ -166,8 +166,8 @@ namespace eWallet
                     this.DialogResult = DialogResult.Cancel;
                     return;
                 }
+                this.DialogResult = DialogResult.OK;
             }
-            this.DialogResult = DialogResult.OK;
         }
 
         private void OnListViewSynchronizedWalletsMouseDoubleClick(object sender, MouseEventArgs e)
@@ -182,8 +182,8 @@ namespace eWallet
                     this.DialogResult = DialogResult.Cancel;
                     return;
                 }
+                this.DialogResult = DialogResult.OK;
             }
-            this.DialogResult = DialogResult.OK;
         }
 
         private void OnListViewRecentlyUsedWalletsMouseClick(object sender, MouseEventArgs e)

@@ -126,6 +126,7 @@ namespace eWallet {
                 this.NotesRichTextbox.Text = (string.IsNullOrWhiteSpace(thiscard.Notes) ? string.Empty : thiscard.Notes);
                 this.registerNotesRichTextbox();
             }
+            thiscard.Dispose();
         }
         
         private void DelegateSaveNotes(object sender, System.EventArgs e) {
@@ -305,7 +306,7 @@ namespace eWallet {
             this._noPictureBalloon.BalloonControl.TipPositionChanged += new System.EventHandler(this.balloon_TipPosChanged);
             System.Drawing.Point loc = new System.Drawing.Point((this.CardPanel.Size.Width - this._noPictureBalloon.DefaultBalloonWidth), (CardPanel.TitleHeight - this._noPictureBalloon.BalloonControl.Size.Height));
             
-            loc = this._noPictureControl.PointToScreen(loc);
+            loc = this.CardPanel.PointToScreen(loc);
             this._noPictureBalloon.BalloonControl.Location = loc;
         }
         

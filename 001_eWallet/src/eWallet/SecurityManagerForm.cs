@@ -574,8 +574,19 @@ namespace eWallet
         private void OnValidatePasswordWorkerDoWork(object sender, DoWorkEventArgs e)
         {
             string password = e.Argument as string;
-            bool isValid = this.cloudWallet.IsPasswordValid(password);
-            e.Result = isValid;
+            try
+            {
+                bool isValid = this.cloudWallet.IsPasswordValid(password);
+                e.Result = isValid;
+            }
+            catch (CloudWalletDownloadException)
+            {
+                e.Cancel = true;
+            }
+            catch (CloudWalletOpenException)
+            {
+                e.Cancel = true;
+            }
         }
 
         /// <summary>
@@ -584,8 +595,15 @@ namespace eWallet
         /// </summary>
         private void OnValidatePasswordWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            bool isValid = (bool)e.Result;
             this.ShowValidatePasswordProgress(false);
+            if (e.Cancelled)
+            {
+                string text = eWallet.Properties.Resources.CloudWalletPasswordCheckError;
+                string capTitle = eWallet.Properties.Resources.CloudWalletPasswordCheckCaption;
+                MessageBoxEx.Show(text, capTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            bool isValid = (bool)e.Result;
             if (isValid)
             {
                 this.currentPassword = this.currentPasswordTextbox.Text;
@@ -1560,6 +1578,7 @@ namespace eWallet
                     // given a path; the file is deleted after the card update.
                     string fileName = Path.GetTempFileName();
                     qrCode.Save(fileName, System.Drawing.Imaging.ImageFormat.Png);
+                    qrCode.Dispose();
                     this.resetCard.SetAttachedFile(fileName, FileAttachmentSlot.Image1, FileAttachmentKind.Image);
                     this.wallet.Cards.Update(this.resetCard);
                     File.Delete(fileName);

@@ -67,13 +67,15 @@ namespace eWallet
 
 		private void changeButton_Click(object sender, EventArgs e)
 		{
-			FolderBrowserDialog fb = new FolderBrowserDialog();
-			fb.Description = Properties.Resources.OpenFileDialogDescription;
-			fb.RootFolder = Environment.SpecialFolder.MyComputer;
-			fb.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			if (fb.ShowDialog() == DialogResult.OK)
+			using (FolderBrowserDialog fb = new FolderBrowserDialog())
 			{
-				walletLocationLabel.Text = fb.SelectedPath;
+				fb.Description = Properties.Resources.OpenFileDialogDescription;
+				fb.RootFolder = Environment.SpecialFolder.MyComputer;
+				fb.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+				if (fb.ShowDialog() == DialogResult.OK)
+				{
+					walletLocationLabel.Text = fb.SelectedPath;
+				}
 			}
 		}
 

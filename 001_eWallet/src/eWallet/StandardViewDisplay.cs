@@ -482,6 +482,8 @@ namespace eWallet
                                 Bitmap bitmap = new Bitmap(button.Width, button.Height);
                                 button.DrawToBitmap(bitmap, new Rectangle(0, 0, button.Width, button.Height));
                                 g.DrawImage(bitmap, rect.X, rect.Y);
+                                bitmap.Dispose();
+                                button.Dispose();
                             }
                             else
                             {
@@ -679,6 +681,11 @@ namespace eWallet
                         if ((fieldValueStringFormat.Alignment == StringAlignment.Center) && (fieldValueSize.Width < rect.Width))
                             fieldValueRect.X = rect.X + (rect.Width - (float) fieldValueSize.Width)/2;
                         AddCardFaceItem(field.FieldId, fieldKind, fieldValueRect, false, false, hasEllipses);
+                        if (brush != textBG)
+                        {
+                            brush.Dispose();
+                            font.Dispose();
+                        }
                     }
                     finally
                     {
@@ -712,6 +719,7 @@ namespace eWallet
                 StringFormat truncEllipsis = new StringFormat(stringFormat);
                 truncEllipsis.Trimming = StringTrimming.EllipsisCharacter;
                 g.DrawString(text, font, textBG, rect, truncEllipsis);
+                truncEllipsis.Dispose();
                 return charactersFitted < text.Length;
             }
 
@@ -1258,7 +1266,7 @@ namespace eWallet
                 return;
             label1Tooltip.Dispose();
             label1Tooltip = null;
-            superTooltipStandardViewDisplay.Enabled = true;
+            superTooltipStandardViewDisplay.Enabled = !isTemplateWallet() && !Settings.Default.DisableTooltips;
         }
 
         private void SelectHoverItem(CardFaceItem hoverItem)
@@ -1298,7 +1306,12 @@ namespace eWallet
                     {
                         Bitmap bitmap = GetCardFaceBitmap(cardFaceItem.FieldId);
                         if (bitmap != null)
+                        {
+                            Image oldImage = cardFaceImage.Image;
                             cardFaceImage.Image = bitmap;
+                            if (oldImage != null)
+                                oldImage.Dispose();
+                        }
                         bool isShow = !cardFaceItem.Hidden;
                         if (Wallet.Cards.IsHiddenFieldsStateRemembered == null)
                         {
@@ -1460,6 +1473,7 @@ namespace eWallet
                 AddIcon(graphics);
             bitmap = AddBurnish(bitmap, enableCornerShape);
             layoutManager.Layout(graphics, fieldId);
+            graphics.Dispose();
             return bitmap;
         }
 

@@ -13,7 +13,7 @@ namespace eWallet.Support
 				string length = "";
 				foreach (int item in System.Linq.Enumerable.Range(0, 12))
 				{
-					length += random.Next(0, 9).ToString();
+					length += random.Next(0, 10).ToString();
 				}
 				length = $"{long.Parse(length):000-000-000-000}";
 				SaveSupportId(length);

@@ -346,6 +346,10 @@ namespace eWallet
 					DialogResult = System.Windows.Forms.DialogResult.Cancel;
 					return false;
 				}
+				catch (SyncDotNet.SyncException)
+				{
+					// Keep the empty list and ask for the IP address on the next pass.
+				}
 			}
 
 			foreach (SyncDotNet.IPhoneTarget target in activeTargets)
@@ -444,6 +448,10 @@ namespace eWallet
 						MessageBoxIcon.Warning);
 					DialogResult = System.Windows.Forms.DialogResult.Cancel;
 					return false;
+				}
+				catch (SyncDotNet.SyncException)
+				{
+					// Keep the empty list and ask for the IP address on the next pass.
 				}
 			}
 

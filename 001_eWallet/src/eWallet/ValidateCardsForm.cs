@@ -89,6 +89,14 @@ namespace eWallet
 		{
 			circularProgress.IsRunning = false;
 			circularProgress.Visible = false;
+
+			if (e.Error != null)
+			{
+				MessageBoxEx.Show("Card validation failed: " + e.Error.Message);
+				buttonClose.Enabled = true;
+				return;
+			}
+
 			superGridControl.Visible = true;
 
 			// A card listed in several dictionaries gets one row for each; when no card has a

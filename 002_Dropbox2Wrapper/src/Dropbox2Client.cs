@@ -42,6 +42,7 @@ namespace Dropbox2Wrapper
             set
             {
                 _userLogin = value;
+                _sdkClient = null;
             }
         }
 
@@ -376,12 +377,19 @@ namespace Dropbox2Wrapper
                 DropboxClient client = getDropboxClient();
 
                 var dbList = Task.Run(() => client.Files.ListFolderAsync("", false, false, false, false,true)).Result;
+                var dbEntries = new List<Metadata>(dbList.Entries);
+                while (dbList.HasMore)
+                {
+                    var cursor = dbList.Cursor;
+                    dbList = Task.Run(() => client.Files.ListFolderContinueAsync(cursor)).Result;
+                    dbEntries.AddRange(dbList.Entries);
+                }
 
                 
                 logger.Info("GetFilesInRootFolder: getting list");
 
                 List<MetaData> returnMetaData = new List<MetaData>(); ;
-                foreach (var dbMetaData in dbList.Entries)
+                foreach (var dbMetaData in dbEntries)
                 {
                     if (dbMetaData.IsFile)
                     {
@@ -417,7 +425,8 @@ namespace Dropbox2Wrapper
             {
                 DropboxClient client = getDropboxClient();
 
-                var getfileMetadata = Task.Run(() => client.Files.DownloadAsync(filePath)).Result;
+                using (var getfileMetadata = Task.Run(() => client.Files.DownloadAsync(filePath)).Result)
+                {
                 logger.Info("GetFile: getting file");
 
                 
@@ -425,6 +434,7 @@ namespace Dropbox2Wrapper
                 
                 logger.Info("GetFile: returning");
                 return result;
+                }
 
             }
             catch (AggregateException ae)

@@ -63,6 +63,19 @@ public class Dropbox2ClientTests : IDisposable
     }
 
     [Fact]
+    public void ASignInAfterARefusedTokenIsUsedAtOnce()
+    {
+        Give("codes", "code3");
+        var client = new Dropbox2Client(AppKey, "", "revoked-token", "SLT");
+        Assert.Throws<DropboxUnauthorizedException>(() => client.GetFilesInRootFolder());
+
+        client.GetTokenAndBuildUrl();
+        Assert.Equal(DropboxLoginResult.Success, client.GetAccessTokenFromAuthCode("code3"));
+
+        Assert.Empty(client.GetFilesInRootFolder());
+    }
+
+    [Fact]
     public void SignsInThroughTheRedirectOnlyWithTheRequestState()
     {
         Give("codes", "code2");

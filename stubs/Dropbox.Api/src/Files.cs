@@ -40,11 +40,13 @@ namespace Dropbox.Api.Files
     }
 
     /// <summary>
-    /// The entries of a folder (all of them in one answer).
+    /// The entries of a folder (all of them in one answer, so none is left for the cursor to continue).
     /// </summary>
     public class ListFolderResult
     {
         public IList<Metadata> Entries { get; internal set; }
+        public string Cursor { get; internal set; }
+        public bool HasMore => false;
     }
 
     /// <summary>
@@ -147,7 +149,7 @@ namespace Dropbox.Api
     /// <summary>
     /// The answer of a download: the file's content.
     /// </summary>
-    public interface IDownloadResponse<TResponse>
+    public interface IDownloadResponse<TResponse> : IDisposable
     {
         Task<byte[]> GetContentAsByteArrayAsync();
     }

@@ -57,8 +57,16 @@ namespace Dropbox.Api.Files.Routes
                     .OrderBy(e => e, StringComparer.OrdinalIgnoreCase)
                     .Select(e => Describe(files, e))
                     .ToList();
-                return new ListFolderResult { Entries = entries };
+                return new ListFolderResult { Entries = entries, Cursor = path };
             });
+        }
+
+        /// <summary>
+        /// Continues a listing; a listing of the stand-in is whole, so it continues with no entries.
+        /// </summary>
+        public Task<ListFolderResult> ListFolderContinueAsync(string cursor)
+        {
+            return Task.FromResult(new ListFolderResult { Entries = new List<Metadata>(), Cursor = cursor });
         }
 
         /// <summary>
@@ -184,6 +192,10 @@ namespace Dropbox.Api.Files.Routes
             }
 
             public Task<byte[]> GetContentAsByteArrayAsync() => Task.FromResult(_content);
+
+            public void Dispose()
+            {
+            }
         }
     }
 }

@@ -29,7 +29,7 @@ namespace SyncDotNet
             {
                  throw InternalIssue.Exceptions.createAccessIssue(156u);
             }
-            return !Module1.getHasPassword(cloudWalletData);
+            return Module1.getHasPassword(cloudWalletData);
         }
 
         public override void RemoveDeviceId(Boolean upload)

@@ -125,7 +125,10 @@ namespace SyncDotNet
                 if (s != null)
                     s.Close();
                 if (mutex != null)
+                {
                     mutex.ReleaseMutex();
+                    mutex.Close();
+                }
             }
         }
 

@@ -86,6 +86,7 @@ namespace SyncDotNet
                 registryKey4.SetValue("SyncWallet", walletTargetLink.WalletPath);
                 registryKey4.Close();
             }
+            registryKey3.Close();
 #pragma warning disable
             walletTargetLink.ckw = direction;
 #pragma warning restore
@@ -196,6 +197,7 @@ namespace SyncDotNet
                         }
                         registryKey3.Close();
                     }
+                    registryKey2.Close();
                 }
                 registryKey1.Close();
             }

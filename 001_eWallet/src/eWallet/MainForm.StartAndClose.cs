@@ -564,10 +564,10 @@ namespace eWallet
         /// <returns></returns>
         public bool PreFilterMessage(ref Message m)
         {
-            if ((m.Msg >= KeyDownMessage && m.Msg <= SysKeyDownMessage) ||
-                (m.Msg >= 0x200 && m.Msg <= MiddleButtonDownMessage))
+            if ((m.Msg >= KeyDownMessage && m.Msg <= LastKeyboardMessage) ||
+                (m.Msg >= MouseMoveMessage && m.Msg <= LastMouseMessage))
             {
-                if (m.Msg == 0x200) // WM_MOUSEMOVE
+                if (m.Msg == MouseMoveMessage)
                 {
                     int x = NumericConversions.GetLowWord(m.LParam.ToInt32());
                     int y = NumericConversions.GetHighWord(m.LParam.ToInt32());

@@ -71,9 +71,9 @@ namespace eWallet
         private string importPath;
 
         private const int KeyDownMessage = 0x0100;
-        private const int SysKeyDownMessage = 0x0109;
+        private const int LastKeyboardMessage = 0x0109;
         private const int MouseMoveMessage = 0x200;
-        private const int MiddleButtonDownMessage = 0x20d;
+        private const int LastMouseMessage = 0x20d;
 
         private const int MouseMoveAltMessage = 0x0200;
 

@@ -807,7 +807,7 @@ namespace eWallet
 
                 if (itemInfo.IsCard)
                 {
-                    SetDisplayMode(DisplayMode.Card, lastSyncTicks);
+                    SetDisplayMode(DisplayMode.Card, currentCardId);
                 }
                 else if (itemInfo.IsCategory)
                 {
@@ -823,7 +823,7 @@ namespace eWallet
                 ribbonControl.SelectedRibbonTabItem == DesignTab ||
                 ribbonControl.SelectedRibbonTabItem == CardsTab)
             {
-                SetDisplayMode(DisplayMode.Card, lastSyncTicks);
+                SetDisplayMode(DisplayMode.Card, currentCardId);
             }
             else if (ribbonControl.SelectedRibbonTabItem == ReportsTab)
             {

@@ -398,7 +398,7 @@ namespace eWallet
                 PersistenceExtensions.UpdateCardSafely(card, wallet);
             }
 
-            if (lastSyncTicks == cardId)
+            if (currentCardId == cardId)
             {
                 SetCardTitle(newName, kind, IsFlexViewCard(cardId));
             }

@@ -283,7 +283,7 @@ namespace eWallet
             }
             var edit = editFields.IsCurrentCellInEditMode;
             editFields.EndCurrentCellEdit();
-            using (var card = new Card(wallet, lastSyncTicks))
+            using (var card = new Card(wallet, currentCardId))
             {
             var fieldKind = card.GetFieldKind(badFieldId.Value);
             using (var passwordDialog = new GeneratePasswordForm(fieldKind == FieldKind.Pin))
@@ -361,7 +361,7 @@ namespace eWallet
             {
                 return;
             }
-            var card = new Card(wallet, lastSyncTicks);
+            var card = new Card(wallet, currentCardId);
             // See if the text changed
             if (card.GetFieldLabel(currentFieldId.Value) == dashboardSearchBox.Text)
             {
@@ -379,7 +379,7 @@ namespace eWallet
             {
                 return;
             }
-            var card = new Card(wallet, lastSyncTicks);
+            var card = new Card(wallet, currentCardId);
             card.SetFieldLabel(currentFieldId.Value, null);
             var defaultFieldKind = card.GetDefaultFieldKind(currentFieldId.Value);
             if (ConfirmFieldKindChange(currentFieldId.Value, defaultFieldKind))
@@ -460,7 +460,7 @@ namespace eWallet
             {
                 return;
             }
-            var card = new Card( wallet, lastSyncTicks );
+            var card = new Card( wallet, currentCardId );
             var kind = card.Kind;
             if(! kind.HasValue)
             {
@@ -521,7 +521,7 @@ namespace eWallet
             {
                 return;
             }
-            var card = new Card( wallet, lastSyncTicks );
+            var card = new Card( wallet, currentCardId );
             var oldKind = card.GetFieldKind( fieldId.Value );
             card.Dispose();
             if ( newKind == oldKind )
@@ -530,7 +530,7 @@ namespace eWallet
             }
             var edit = editFields.IsCurrentCellInEditMode;
             editFields.EndCurrentCellEdit();
-            using ( card = new Card( wallet, lastSyncTicks ) )
+            using ( card = new Card( wallet, currentCardId ) )
             {
             if(! ConfirmFieldKindChange( fieldId.Value, newKind ))
             {
@@ -570,7 +570,7 @@ namespace eWallet
         {
             if ( newKind == FieldKind.Pin )
             {
-                var testCard = new Card( wallet, lastSyncTicks );
+                var testCard = new Card( wallet, currentCardId );
                 var fieldValue = testCard.GetFieldValue( fieldId );
                 if (TextValidation.ContainsNonNumericChars(fieldValue))
                 {
@@ -580,7 +580,7 @@ namespace eWallet
             }
             else if ( newKind == FieldKind.Date )
             {
-                var testCard = new Card( wallet, lastSyncTicks );
+                var testCard = new Card( wallet, currentCardId );
                 var fieldValue = testCard.GetFieldValue( fieldId );
                 if ( ! string.IsNullOrEmpty( fieldValue ) )
                 {   // only valid on an unset field, of course
@@ -592,7 +592,7 @@ namespace eWallet
                        ( newKind == FieldKind.Url ) ||
                        ( newKind == FieldKind.UserName ))
             {   // only one of each of these allowed
-                var testCard = new Card( wallet, lastSyncTicks );
+                var testCard = new Card( wallet, currentCardId );
                 var existingFieldId = testCard.FindFirstFieldWithKind(newKind);
                 if (existingFieldId != 0)
                 {

@@ -293,7 +293,7 @@ namespace eWallet
 
             SelectCard(cardId);
 
-            DBWalletDotNet.Card card = new DBWalletDotNet.Card(wallet, lastSyncTicks);
+            DBWalletDotNet.Card card = new DBWalletDotNet.Card(wallet, currentCardId);
 
             bool hideTitle = !(card.Kind == DBWalletDotNet.CardKind.FlexCard && forceNewEditView) && IsFlexViewCard(card.Id);
             SetCardTitle(card.Name, card.Kind, hideTitle);
@@ -338,7 +338,7 @@ namespace eWallet
                     }
                 }
             }
-            else if (IsFlexViewCard(lastSyncTicks))
+            else if (IsFlexViewCard(currentCardId))
             {
                 ShowFlexView();
 
@@ -408,7 +408,7 @@ namespace eWallet
                 activeView.RemoveCard();
             }
 
-            lastSyncTicks = 0;
+            currentCardId = 0;
         }
 
         private void SelectCard(long cardId)
@@ -418,7 +418,7 @@ namespace eWallet
                 return;
             }
 
-            lastSyncTicks = cardId;
+            currentCardId = cardId;
             DBWalletDotNet.Card card = new DBWalletDotNet.Card(wallet, cardId);
 
             if (card.IsShortcut)
@@ -427,7 +427,7 @@ namespace eWallet
 
                 if (wallet.Cards.Contains(originalCardId))
                 {
-                    lastSyncTicks = originalCardId;
+                    currentCardId = originalCardId;
                 }
             }
         }
@@ -504,7 +504,7 @@ namespace eWallet
                                                 itemContextMenu,
                                                 DBWalletDotNet.Templates.IsTemplateWallet(wallet.Path) ? listClearButton : detailsCopyButton);
             }
-            flexView.ShowCard(wallet, lastSyncTicks, false, false);
+            flexView.ShowCard(wallet, currentCardId, false, false);
 
             return true;
         }
@@ -522,7 +522,7 @@ namespace eWallet
                                                     DBWalletDotNet.Templates.IsTemplateWallet(wallet.Path) ? listClearButton : detailsCopyButton,
                                                     recordsBoldButton);
                 }
-                cardView.ShowCard(wallet, lastSyncTicks, false, false);
+                cardView.ShowCard(wallet, currentCardId, false, false);
             }
 
             return true;
@@ -541,7 +541,7 @@ namespace eWallet
             }
             notesPictureDisplay.editNotesArea = editNotesRequested;
             editNotesRequested = false;
-            notesPictureDisplay.ShowCard(wallet, lastSyncTicks, forceNewEditView, isClosing);
+            notesPictureDisplay.ShowCard(wallet, currentCardId, forceNewEditView, isClosing);
 
             return true;
         }
@@ -559,7 +559,7 @@ namespace eWallet
             editNotesRequested = false;
             try
             {
-                editFields.ShowCard(wallet, lastSyncTicks, false, isClosing);
+                editFields.ShowCard(wallet, currentCardId, false, isClosing);
             }
             catch (Exception ex)
             {
@@ -582,7 +582,7 @@ namespace eWallet
                 activeView.OnSetCardPanelTitle += SetCardPanelTitle;
             }
 
-            activeView.ShowCard(wallet, lastSyncTicks, true, isClosing);
+            activeView.ShowCard(wallet, currentCardId, true, isClosing);
 
             return true;
         }

@@ -703,7 +703,7 @@ namespace eWallet
                 RecentCardsStore.AddRecentCard(wallet.Path, cardId);
             }
 
-            DBWalletDotNet.Card cardCheck = new DBWalletDotNet.Card(wallet, lastSyncTicks);
+            DBWalletDotNet.Card cardCheck = new DBWalletDotNet.Card(wallet, currentCardId);
             if (cardCheck.Kind == CardKind.SIMPLE_DENKA_CARD)
             {
                 UpdateRibbonGroupVisibility(StartupPage.CardAction.DenkaCard);

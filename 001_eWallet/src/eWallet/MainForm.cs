@@ -56,7 +56,7 @@ namespace eWallet
         private string lastCardName;
         private bool editNotesRequested;
 
-        private long lastSyncTicks;
+        private long currentCardId;
 
         private ViewMode currentDisplayMode;
 

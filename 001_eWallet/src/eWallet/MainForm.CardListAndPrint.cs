@@ -594,7 +594,7 @@ namespace eWallet
 			if (wallet == null || !wallet.IsOpen)
 				return;
 
-			printItemIndex = 0;
+			printPageNumber = 0;
 
 			// Selection printing is only possible if something is selected
 			bool allowSelection = false;
@@ -602,7 +602,7 @@ namespace eWallet
 			if (info != null)
 				allowSelection = true;
 
-			printPageNumber = 0;
+			printCardIndex = 0;
 
 			using (PrintDocument document = new PrintDocument())
 			using (PrintDialog printDialog = new PrintDialog())
@@ -710,8 +710,8 @@ namespace eWallet
 				return false;
 
 			// Setup printer
-			printItemIndex = 0;
 			printPageNumber = 0;
+			printCardIndex = 0;
 			PrintDocument document = new PrintDocument();
 			document.PrintPage += new PrintPageEventHandler(PrintCardsPage);
 
@@ -764,8 +764,8 @@ namespace eWallet
 
             // Display print preview
             printCardIds = wallet.Cards.AllCards;
-			printItemIndex = 0;
 			printPageNumber = 0;
+			printCardIndex = 0;
 
 			PrintDocument document = new PrintDocument();
 			document.PrintPage += new PrintPageEventHandler(PrintCardsPage);

@@ -54,29 +54,29 @@ namespace eWallet
             var exitFieldLoop = false;
             while (!exitFieldLoop)
             {
-                if ((printPageNumber < 0) || (printPageNumber >= printCardIds.Count))
+                if ((printCardIndex < 0) || (printCardIndex >= printCardIds.Count))
                 {
                     e.HasMorePages = false;
                     DrawPrintFooter( e );
                     return;
                 }
-                using (var card = new Card(wallet, printCardIds[printPageNumber]))
+                using (var card = new Card(wallet, printCardIds[printCardIndex]))
                 {
                     if ((card == null) || card.IsShortcut)
                     {
-                        ++printPageNumber;
+                        ++printCardIndex;
                         continue;
                     }
                     try
                     {
-                        itemSizes = card.ValuedFields;
+                        printFieldIds = card.ValuedFields;
                     }
                     catch (Exception exception)
                     {
                         valueException = true;
                         App.Licensing.Program.IgnoreException(exception);
                     }
-                    if (!isLocked && (itemSizes.Count > 0))
+                    if (!printedCardTitle && (printFieldIds.Count > 0))
                     {
                         var imageHeight = 0f;
                         var imageWidth = 0f;
@@ -117,7 +117,7 @@ namespace eWallet
                                               new RectangleF( e.MarginBounds.Left + imageWidth, cardNameYValue, 
                                                               textWidth - imageWidth, titleSize.Height ) );
                         yValue += Math.Max( titleSize.Height, imageHeight );
-                        isLocked = true;
+                        printedCardTitle = true;
                     }
                     lineHeight = regularFont.GetHeight( e.Graphics );
                     if (yValue + lineHeight > bottomMargin)
@@ -129,20 +129,20 @@ namespace eWallet
                     var nextLine = true;
                     while (nextLine && !exitFieldLoop)
                     {
-                        if ((pageCount < 0) || (pageCount >= itemSizes.Count))
+                        if ((printFieldIndex < 0) || (printFieldIndex >= printFieldIds.Count))
                         {
                             nextLine = false;
                             continue;
                         }
-                        var field1String = filterText;
-                        var field2String = searchText;
+                        var field1String = printLabelRest;
+                        var field2String = printValueRest;
                         if (string.IsNullOrEmpty(field1String) && string.IsNullOrEmpty(field2String))
                         {
                             try
                             {
-                                field1String = card.GetFieldLabel(itemSizes[pageCount]);
-                                field2String = card.GetFieldValue(itemSizes[pageCount]);
-                                if (card.GetFieldKind(itemSizes[pageCount]) == FieldKind.Date)
+                                field1String = card.GetFieldLabel(printFieldIds[printFieldIndex]);
+                                field2String = card.GetFieldValue(printFieldIds[printFieldIndex]);
+                                if (card.GetFieldKind(printFieldIds[printFieldIndex]) == FieldKind.Date)
                                 {
                                     field2String = Card.DateFromFieldValue(field2String).ToShortDateString();
                                 }
@@ -176,21 +176,21 @@ namespace eWallet
                         if (!string.IsNullOrEmpty(field1String))
                         {
                             e.Graphics.DrawString(field1String, regularFont, Brushes.Black, new RectangleF(xValue1, yValue, field1Bounds.Width, field1Bounds.Height), stringFormat);
-                            filterText = field1String.Substring( charactersFitted1 );
+                            printLabelRest = field1String.Substring( charactersFitted1 );
                         }
                         if (!string.IsNullOrEmpty(field2String))
                         {
                             e.Graphics.DrawString(field2String, regularFont, Brushes.Black, new RectangleF(xValue2, yValue, field2Bounds.Width, field2Bounds.Height), stringFormat);
-                            searchText = field2String.Substring( charactersFitted2 );
+                            printValueRest = field2String.Substring( charactersFitted2 );
                         }
-                        if ((filterText.Length <= 0) && ( searchText.Length <= 0 ))
+                        if ((printLabelRest.Length <= 0) && ( printValueRest.Length <= 0 ))
                         {
-                            ++pageCount;
+                            ++printFieldIndex;
                             // never print this field of an emergency reset card
-                            if ((pageCount < itemSizes.Count) &&
-                                (itemSizes[pageCount] == 32772) && card.IsEmergencyResetCard)
+                            if ((printFieldIndex < printFieldIds.Count) &&
+                                (printFieldIds[printFieldIndex] == 32772) && card.IsEmergencyResetCard)
                             {
-                                ++pageCount;
+                                ++printFieldIndex;
                             }
                         }
                         yValue += (field2Bounds.Height > field1Bounds.Height) ? field2Bounds.Height : field1Bounds.Height;
@@ -206,9 +206,9 @@ namespace eWallet
                         return;
                     }
                     yValue += lineHeight;
-                    ++printPageNumber;
-                    pageCount = 0;
-                    isLocked = false;
+                    ++printCardIndex;
+                    printFieldIndex = 0;
+                    printedCardTitle = false;
                 }
             }
             }
@@ -218,8 +218,8 @@ namespace eWallet
         private void DrawPrintFooter( PrintPageEventArgs e )
         { 
             string walletName = Path.GetFileName( wallet.Path );
-            printItemIndex++;
-            string printableString = printItemIndex.ToString();
+            printPageNumber++;
+            string printableString = printPageNumber.ToString();
             SizeF pageSize = e.Graphics.MeasureString( printableString, m_italicPageNumberFont );
             float fontHeight = m_italicPageNumberFont.GetHeight( e.Graphics );
             float yValue = e.PageSettings.PrintableArea.Bottom - fontHeight * 3;
@@ -227,7 +227,7 @@ namespace eWallet
             float xValue2 = e.MarginBounds.Right - pageSize.Width;
             e.Graphics.DrawString( walletName, m_italicPageNumberFont, Brushes.Black,
                                    xValue1, yValue );
-            e.Graphics.DrawString( printItemIndex.ToString(), m_italicPageNumberFont, Brushes.Black,
+            e.Graphics.DrawString( printPageNumber.ToString(), m_italicPageNumberFont, Brushes.Black,
                                    xValue2, yValue );
         }
 

@@ -20,16 +20,16 @@ namespace eWallet
 
         private ReadOnlyCollection<long> printCardIds = null;
 
+        private int printCardIndex;
+        private ReadOnlyCollection<int> printFieldIds = null;
+
+        private int printFieldIndex = 0;
+        private bool printedCardTitle;
+        private string printLabelRest;
+
+        private string printValueRest;
+
         private int printPageNumber;
-        private ReadOnlyCollection<int> itemSizes = null;
-
-        private int pageCount = 0;
-        private bool isLocked;
-        private string filterText;
-
-        private string searchText;
-
-        private int printItemIndex;
 
         /// <summary>
         /// The names of the field kinds by (int)FieldKind, as the Field Type menu shows them; blank

@@ -230,7 +230,7 @@ namespace eWallet
 
                 if (!arg.StartsWith("ewalletwpcd://alnonex.com/authorize"))
                 {
-                    backupPath = arg;
+                    startWalletPath = arg;
                 }
             }
 
@@ -356,14 +356,14 @@ namespace eWallet
             UpdateEmergencyResetStatus();
 
             // Handling .wpcd file!
-            bool stsCLOSED = false;
-            if (!String.IsNullOrEmpty(backupPath))
+            bool walletOpened = false;
+            if (!String.IsNullOrEmpty(startWalletPath))
             {
-                stsCLOSED = OpenWallet(false, backupPath);
+                walletOpened = OpenWallet(false, startWalletPath);
             }
             else
             {
-                stsCLOSED = OpenWallet(true, null);
+                walletOpened = OpenWallet(true, null);
             }
 
             EnableRibbonButtons();
@@ -383,21 +383,21 @@ namespace eWallet
                 }
             }
 
-            if (isBackupRunning)
+            if (useCloudWalletPending)
             {
-                isBackupRunning = false;
+                useCloudWalletPending = false;
                 OnSyncManagerClick(null, EventArgs.Empty);
                 return;
             }
 
-            if (isUpdateAvailable)
+            if (useLocalWalletPending)
             {
-                isUpdateAvailable = false;
+                useLocalWalletPending = false;
                 _btnTagsDialog.PerformClick();
                 return;
             }
 
-            if (addFirstCardPending & stsCLOSED && String.IsNullOrEmpty(backupPath))
+            if (addFirstCardPending & walletOpened && String.IsNullOrEmpty(startWalletPath))
             {
                 addFirstCardPending = false;
                 SelectFirstCategoryNode();

@@ -225,12 +225,12 @@ namespace eWallet
             String password = wiz.Password, hint = wiz.Hint;
             string walletPath = wiz.WalletPath;
             addFirstCardPending = wiz.AddFirstCard;
-            isBackupRunning = wiz.UseCloudWallet;
-            isUpdateAvailable = wiz.UseLocalWallet;
+            useCloudWalletPending = wiz.UseCloudWallet;
+            useLocalWalletPending = wiz.UseLocalWallet;
             wiz.Dispose();
 
             // Only create the wallet here when neither choice was made in the wizard
-            if(isBackupRunning == false && isUpdateAvailable == false)
+            if(useCloudWalletPending == false && useLocalWalletPending == false)
             {
                 if(String.IsNullOrEmpty(walletPath))
                 {

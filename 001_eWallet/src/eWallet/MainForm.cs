@@ -85,14 +85,14 @@ namespace eWallet
 
         private string[] recentFiles;
 
-        private string backupPath;
+        private string startWalletPath;
         DBWalletDotNet.Wallet wallet;
 
         private string walletFilePath;
 
         private bool addFirstCardPending;
-        private bool isBackupRunning;
-        private bool isUpdateAvailable;
+        private bool useCloudWalletPending;
+        private bool useLocalWalletPending;
         private bool isClosing;
         private System.Windows.Forms.Timer inactivityTimer;
 

@@ -9,8 +9,8 @@ namespace eWallet
         private string? m_message = string.Empty;
         private string? m_title = string.Empty;
         private MessageBoxIcon m_icon = MessageBoxIcon.Question;
-        private bool m_showOK;
-        private bool m_showCancel;
+        private bool m_hideOK;
+        private bool m_hideCancel;
         private string m_okText = string.Empty;
         private string m_cancelText = string.Empty;
         private System.ComponentModel.IContainer? components;
@@ -22,8 +22,8 @@ namespace eWallet
         public CalterioMessageForm(string message, 
                                 string title, 
                                 MessageBoxIcon icon, 
-                                bool showOK, 
-                                bool showCancel, 
+                                bool hideOK, 
+                                bool hideCancel, 
                                 string okText, 
                                 string cancelText)
         {
@@ -32,8 +32,8 @@ namespace eWallet
             m_message = message;
             m_title = title;
             m_icon = icon;
-            m_showOK = showOK;
-            m_showCancel = showCancel;
+            m_hideOK = hideOK;
+            m_hideCancel = hideCancel;
             m_okText = okText;
             m_cancelText = cancelText;
         }
@@ -46,13 +46,13 @@ namespace eWallet
             if (!string.IsNullOrEmpty(m_message))
                 labelMessage.Text = m_message;
 
-            if (m_showOK)
+            if (m_hideOK)
             {
                 buttonOK.Visible = false;
                 buttonCancel.Location = new System.Drawing.Point((this.Width - buttonCancel.Width) / 2, buttonCancel.Location.Y);
             }
 
-            if (m_showCancel)
+            if (m_hideCancel)
             {
                 buttonCancel.Visible = false;
                 buttonOK.Location = new System.Drawing.Point((this.Width - buttonOK.Width) / 2, buttonOK.Location.Y);

@@ -10,14 +10,14 @@ namespace eWallet.Support
 			if (string.IsNullOrEmpty(result))
 			{
 				Random random = new Random();
-				string length = "";
+				string supportId = "";
 				foreach (int item in System.Linq.Enumerable.Range(0, 12))
 				{
-					length += random.Next(0, 10).ToString();
+					supportId += random.Next(0, 10).ToString();
 				}
-				length = $"{long.Parse(length):000-000-000-000}";
-				SaveSupportId(length);
-				return length;
+				supportId = $"{long.Parse(supportId):000-000-000-000}";
+				SaveSupportId(supportId);
+				return supportId;
 			}
 			return result;
 		}

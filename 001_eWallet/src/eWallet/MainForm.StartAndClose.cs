@@ -781,7 +781,7 @@ namespace eWallet
             }
             else if (Settings.Default.SyncConfirm == 2)
             {
-                skipconfirm = Links.Length > 1 ? true : false;
+                skipconfirm = Links.Length > 1;
             }
             using (SyncConfirmationForm sync = new SyncConfirmationForm(method, !skipconfirm))
             {
@@ -817,7 +817,7 @@ namespace eWallet
                                 Fonts.SyncCompleteWithMessages : String.Empty;
 
                             using (SyncErrorForm sErr =
-                                new SyncErrorForm(m1, m2, method == SyncStartMethod.CommandLine ? true : false))
+                                new SyncErrorForm(m1, m2, method == SyncStartMethod.CommandLine))
                             {
                                 if (sErr.ShowDialog() == DialogResult.Yes)
                                 {

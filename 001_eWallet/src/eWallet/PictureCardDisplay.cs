@@ -236,7 +236,7 @@ namespace eWallet {
                                 - this.NotesRichTextbox.Location.Y);
                 }
                 
-                this.NotesRichTextbox.Visible = (this.DesignMode ? false : true);
+                this.NotesRichTextbox.Visible = !this.DesignMode;
                 if ((this.editableNotesTextbox != null)) {
                     this.editableNotesTextbox.Visible = this.DesignMode;
                 }

@@ -557,21 +557,13 @@ namespace eWallet
 					}
 					if (data != null)
 					{
-						using (BinaryWriter bw = new BinaryWriter(new MemoryStream()))
+						try
 						{
-							bw.Write(data);
-							var memStream = bw.BaseStream;
-							if (memStream != null)
-							{
-								try
-								{
-									image = Image.FromStream(new MemoryStream(data));
-								}
-								catch (ArgumentException)
-								{
-									image = (Image)Properties.Resources.ResourceLookup.GetObject("BrokenImage");
-								}
-							}
+							image = Image.FromStream(new MemoryStream(data));
+						}
+						catch (ArgumentException)
+						{
+							image = (Image)Properties.Resources.ResourceLookup.GetObject("BrokenImage");
 						}
 					}
 				}

@@ -96,7 +96,6 @@ namespace SyncDotNet
             DropboxTarget dropboxTarget = cloudTarget as DropboxTarget;
             int error = 0;
             isAuthorized = !this.dropboxFileTarget.IsDropboxAccountUnauthorized(dropboxTarget.Location, dropboxTarget.UserToken, dropboxTarget.UserSecret, ref error);
-            this.dropboxTarget = dropboxTarget;
             switch (error)
             {
                 case 0:
@@ -125,7 +124,6 @@ namespace SyncDotNet
             DropboxTarget dropboxTarget = cloudTarget as DropboxTarget;
             int error = 0;
             walletList = this.dropboxFileTarget.GetDropboxCloudWallets(dropboxTarget.Location, dropboxTarget.UserToken, dropboxTarget.UserSecret, ref error);
-            this.dropboxTarget = dropboxTarget;
             switch (error)
             {
                 case 0:

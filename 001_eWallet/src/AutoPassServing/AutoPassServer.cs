@@ -86,7 +86,7 @@ namespace AutoPassServing
 		private void StartAccept(SocketAsyncEventArgs acceptArgs)
 		{
 			acceptArgs.AcceptSocket = null;
-			while (!this.listener.AcceptAsync(acceptArgs))
+			if (!this.listener.AcceptAsync(acceptArgs))
 			{
 				OnAcceptCompleted(null, acceptArgs);
 			}
@@ -96,6 +96,8 @@ namespace AutoPassServing
 			SocketAsyncEventArgs acceptEventArg = receiveArgsPool.Rent();
 			if (acceptEventArg == null)
 			{
+				acceptArgs.AcceptSocket.Close();
+				StartAccept(acceptArgs);
 				return;
 			}
 			acceptEventArg.Completed += new EventHandler<SocketAsyncEventArgs>(OnReceiveCompleted);
@@ -103,7 +105,7 @@ namespace AutoPassServing
 			acceptEventArg.AcceptSocket = acceptArgs.AcceptSocket;
 			if (!acceptArgs.AcceptSocket.ReceiveAsync(acceptEventArg))
 			{
-				ProcessReceive(acceptEventArg);
+				OnReceiveCompleted(null, acceptEventArg);
 			}
 			StartAccept(acceptArgs);
 		}

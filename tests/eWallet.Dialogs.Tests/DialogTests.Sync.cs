@@ -73,12 +73,16 @@ namespace eWallet.Dialogs.Tests
                     // The server listens on 127.0.0.1 only.
                     Enter(edit, "textBoxHost", "127.0.0.2");
                     Click(edit, "buttonTest");
+                    // A port too large for a number is taken as no port, as a blank box is.
+                    Enter(edit, "numericTextBoxPort", "99999999999");
+                    Click(edit, "buttonTest");
                     Click(edit, "buttonCancel");
                 });
             }
             Assert.Equal("The sync location was reached.", messages[0]);
             Assert.StartsWith("The sync location could not be reached:", messages[1]);
-            Assert.Equal(2, messages.Count);
+            Assert.StartsWith("The sync location could not be reached:", messages[2]);
+            Assert.Equal(3, messages.Count);
         }
 
         [Fact]

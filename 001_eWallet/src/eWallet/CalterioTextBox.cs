@@ -88,9 +88,10 @@ namespace eWallet
         {
             get
             {
-                if (String.IsNullOrEmpty(Text))
+                int value;
+                if (!Int32.TryParse(Text, out value))
                     return null;
-                return Int32.Parse(Text);
+                return value;
             }
         }
 
@@ -98,9 +99,10 @@ namespace eWallet
         {
             get
             {
-                if (String.IsNullOrEmpty(Text))
+                decimal value;
+                if (!Decimal.TryParse(Text, out value))
                     return null;
-                return Decimal.Parse(Text);
+                return value;
             }
         }
     }
